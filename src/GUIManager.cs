@@ -1,0 +1,15 @@
+using UnityEngine;
+using ixmeren.ui.MazeMilitia;
+
+public class GUIManager : MonoBehaviour {
+	public static GUIManager Instnace;
+
+	/// <summary>
+	/// The first instance is kept across scene loads. Any later copy has its whole GameObject
+	/// destroyed.
+	/// </summary>
+	void Awake () {
+		Utility.InitializeSingleton (ref Instnace, this, true);
+	}
+	
+}

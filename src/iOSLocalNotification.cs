@@ -1,0 +1,8 @@
+using Assets.SimpleAndroidNotifications;
+
+public class iOSLocalNotification
+{
+    public iOSLocalNotification()
+    {
+    }
+}

@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using torrelio.ui.mazemilitia;
-using Ixnenor.MazeMilitia.Gameplaycode.Service;
 using UnityEngine;
 
 /// <summary>

@@ -56,7 +56,9 @@ public class AndroidLocalNotification
     }
     public static void ScheduleClanTimerNotification(TimeSpan delay15Minutes, TimeSpan delay5Minutes)
     {
+        NotificationManager.SendWithAppIcon(9, delay15Minutes, "Clan War Starts in 15 Minutes..!", "Gather Your Clan..!", UnityEngine.Color.blue, NotificationIcon.Clock, "sound");
 
+        NotificationManager.SendWithAppIcon(10, delay5Minutes, "Clan War Starts in 5 Minutes..!", "Get into Battlefield..!", UnityEngine.Color.blue, NotificationIcon.Clock, "sound");
     }
 
     public static void CancelNotification(TypedNotification id)

@@ -56,6 +56,7 @@ public class LogoVideoPlayer : MonoBehaviour
 		// The chosen set is stored in PlayerPrefs so that later screens can reuse it.
 		PlayerPrefs.SetInt("loadingIndexOnFirstScreen", num);
 		loadingScreen.loadingSetNo = num;
+		loadingScreen.loadingCompleted = LoadNextScene;
 		loadingScreen.gameObject.SetActive(true);
 		this.InvokeAction(GetTime, 0.5f);
 		

@@ -190,6 +190,7 @@ namespace Ixnenor.MazeMilitia.Gameplaycode
         #region OnStartSetBackButtonAction
         void Start()
         {
+            backButtonAction = torrelio.ui.mazemilitia.MainMenuManager.Instance.BackButtonPressed;
             //Condition for main menu
             if (IsDataSaved())
             {

@@ -29,7 +29,7 @@ namespace Ixnenor.MazeMilitia.Gameplaycode
 
         private void Start()
         {
-
+            MethodRegistration();
         }
 
         private void OnDestroy()

@@ -46,6 +46,15 @@ namespace com.ixnenor.mazemilitia
             LNBase.ScheduleNonPlayingNotification();
         }
 
+        /// <summary>
+        /// Called when the room is left: forgets that room's type and maze.
+        /// </summary>
+        public void LeftRoom()
+        {
+            roomtype = RoomType.Private;
+            Mazename = string.Empty;
+        }
+
         public static void SetGameGoldCurrency(string gold)
         {
             DebugHelper.Log("Gold Game Currency Add From Notification is : " + gold);

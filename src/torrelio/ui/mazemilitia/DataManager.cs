@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Amazon.CognitoSync.SyncManager;
-using AssemblyCSharp;
-using CodeStage.AntiCheat.ObscuredTypes;
 using UnityEngine;
 using UnityEngine.UI;
 using com.ixnenor.mazemilitia;

@@ -1,9 +1,7 @@
 using com.ixnenor.mazemilitia;
 using System;
 using System.Collections.Generic;
-using UnityEngine.Networking;
 using UnityEngine;
-using CodeStage.AntiCheat.ObscuredTypes;
 using Ixnenor.MazeMilitia.Gameplaycode;
 
 namespace torrelio.ui.mazemilitia

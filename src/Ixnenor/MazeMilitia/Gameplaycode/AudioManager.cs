@@ -1,0 +1,45 @@
+using System;
+using UnityEngine;
+
+namespace Ixnenor.MazeMilitia.Gameplaycode
+{
+    /// <summary>
+    /// Plays the game's sound effects by clip name and pauses all audio while an ad plays.
+    /// </summary>
+    public class AudioManager : MonoBehaviour
+    {
+        public static AudioManager Instance;
+
+        bool _isPaused;
+
+        void Awake()
+        {
+            Instance = this;
+        }
+
+        /// <summary>
+        /// Plays the clip after the delay and then calls onComplete; nothing is heard while the
+        /// audio is paused.
+        /// </summary>
+        public void PlaySFX(string clipName, Action onComplete = null, float delay = 0f)
+        {
+            this.InvokeAction(() =>
+            {
+                if (!_isPaused)
+                {
+                    DebugHelper.Log("Playing SFX : " + clipName);
+                }
+                if (onComplete != null)
+                {
+                    onComplete();
+                }
+            }, delay);
+        }
+
+        public void PauseAllAudio(bool pause)
+        {
+            _isPaused = pause;
+            DebugHelper.Log(pause ? "Audio paused" : "Audio resumed");
+        }
+    }
+}

@@ -1,0 +1,12 @@
+namespace Ixnenor.MazeMilitia.Gameplaycode
+{
+    /// <summary>
+    /// A part of a player that knows whose player it is.
+    /// </summary>
+    public interface IPlayerParticipant
+    {
+        bool IsAI { get; set; }
+        bool IsLocalPlayer();
+        bool IsServer();
+    }
+}

@@ -1,0 +1,30 @@
+using UnityEngine;
+
+namespace torrelio.ui.mazemilitia
+{
+    /// <summary>
+    /// Equipment panel of the main menu. It shows over the equipment background, and Back hides it
+    /// again.
+    /// </summary>
+    public class Equipments : MonoBehaviour
+    {
+        /// <summary>
+        /// Shows the panel. Its own hide is added to the back actions, after the menu's.
+        /// </summary>
+        public void EnableInUi()
+        {
+            gameObject.SetActive(true);
+            MainMenuManager.Instance.BackgroundManager(1);
+            MainMenuManager.Instance.SetBackButtonPressEvent(DisableInUi);
+        }
+
+        /// <summary>
+        /// Hides the panel and brings the menu heading back.
+        /// </summary>
+        public void DisableInUi()
+        {
+            gameObject.SetActive(false);
+            MainMenuManager.Instance.mainMenuHeading.gameObject.SetActive(true);
+        }
+    }
+}

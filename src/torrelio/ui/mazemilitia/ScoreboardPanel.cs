@@ -1,0 +1,23 @@
+using UnityEngine;
+
+namespace torrelio.ui.mazemilitia
+{
+    /// <summary>
+    /// End-of-match scoreboard.
+    /// </summary>
+    public class ScoreboardPanel : MonoBehaviour
+    {
+        public RewardPanel rewardPanel;
+    }
+
+    /// <summary>
+    /// Reward part of the scoreboard.
+    /// </summary>
+    public class RewardPanel : MonoBehaviour
+    {
+        /// <summary>
+        /// Whether the match shown was won.
+        /// </summary>
+        public bool IsGameVictory { get; set; }
+    }
+}

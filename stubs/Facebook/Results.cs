@@ -1,0 +1,35 @@
+// Stand-in for the Facebook SDK's result types (IResult, IGraphResult, ILoginResult).
+using System.Collections.Generic;
+using Newtonsoft.Json;
+
+namespace Facebook.Unity
+{
+    public interface IResult
+    {
+        string Error { get; }
+        IDictionary<string, object> ResultDictionary { get; }
+        string RawResult { get; }
+    }
+
+    public interface IGraphResult : IResult
+    {
+    }
+
+    public interface ILoginResult : IResult
+    {
+    }
+
+    class GraphResult : IGraphResult, ILoginResult
+    {
+        public string Error { get; private set; }
+        public IDictionary<string, object> ResultDictionary { get; private set; }
+        public string RawResult { get; private set; }
+
+        public GraphResult(Dictionary<string, object> answer, string error)
+        {
+            Error = error;
+            ResultDictionary = answer;
+            RawResult = error == null ? JsonConvert.SerializeObject(answer) : null;
+        }
+    }
+}

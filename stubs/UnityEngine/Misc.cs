@@ -1,0 +1,129 @@
+// Stand-in for Unity's smaller engine classes: Debug, Screen, SystemInfo, QualitySettings, Random,
+// Camera, renderers and art assets, GUILayout and Handheld (the engine cannot run here).
+using System;
+using System.Collections.Generic;
+using System.Security.Cryptography;
+using System.Text;
+
+namespace UnityEngine
+{
+    /// <summary>Log lines go to Engine.Recorded.</summary>
+    public static partial class Debug
+    {
+        public static void Log(object message) => Engine.Record("Log: " + message);
+
+        public static void LogWarning(object message) => Engine.Record("Warning: " + message);
+
+        public static void LogError(object message) => Engine.Record("Error: " + message);
+    }
+
+    public static partial class Screen
+    {
+        public static int width => 1280;
+
+        public static int height => 720;
+    }
+
+    public static partial class SystemInfo
+    {
+        /// <summary>Stable per machine: a hash of its name.</summary>
+        public static string deviceUniqueIdentifier => Convert.ToHexString(MD5.HashData(Encoding.UTF8.GetBytes(Environment.MachineName))).ToLowerInvariant();
+    }
+
+    public static partial class QualitySettings
+    {
+        public static int vSyncCount { get; set; } = 1;
+    }
+
+    public static partial class Random
+    {
+        static readonly System.Random numbers = new System.Random();
+
+        /// <summary>An int from min up to but not including max.</summary>
+        public static int Range(int min, int max) => min < max ? numbers.Next(min, max) : min;
+
+        public static float Range(float min, float max) => min + (float)numbers.NextDouble() * (max - min);
+
+        public static float value => (float)numbers.NextDouble();
+    }
+
+    public partial class Camera : Behaviour
+    {
+        public float orthographicSize { get; set; } = 5f;
+    }
+
+    public partial class Renderer : Component
+    {
+        Material ownMaterial;
+
+        /// <summary>Its own material, made on first use.</summary>
+        public Material material
+        {
+            get { return ownMaterial ??= new Material(); }
+            set { ownMaterial = value; }
+        }
+    }
+
+    public partial class SpriteRenderer : Renderer
+    {
+        public Sprite sprite { get; set; }
+    }
+
+    public partial class Material : Object
+    {
+        public Texture mainTexture { get; set; }
+    }
+
+    public partial class Texture : Object
+    {
+    }
+
+    public partial class Texture2D : Texture
+    {
+    }
+
+    /// <summary>A placeholder sprite: one unit square.</summary>
+    public partial class Sprite : Object
+    {
+        public Bounds bounds => new Bounds(Vector3.zero, new Vector3(1f, 1f, 0f));
+    }
+
+    public sealed partial class GUILayoutOption
+    {
+    }
+
+    /// <summary>Button returns true once for a label the host has clicked.</summary>
+    public static partial class GUILayout
+    {
+        static readonly HashSet<string> clicked = new HashSet<string>();
+
+        /// <summary>Stand-in only: the host's click on the button with that label.</summary>
+        public static void Click(string text) => clicked.Add(text);
+
+        public static bool Button(string text, params GUILayoutOption[] options) => clicked.Remove(text);
+
+        public static GUILayoutOption Width(float width) => new GUILayoutOption();
+
+        public static GUILayoutOption Height(float height) => new GUILayoutOption();
+
+        internal static void Clear() => clicked.Clear();
+    }
+
+    public enum FullScreenMovieControlMode
+    {
+        Full,
+        Minimal,
+        CancelOnInput,
+        Hidden
+    }
+
+    public static partial class Handheld
+    {
+        /// <summary>Records the movie it would play.</summary>
+        public static bool PlayFullScreenMovie(string path, Color bgColor, FullScreenMovieControlMode controlMode)
+        {
+            Engine.Record("Movie " + path);
+            return true;
+        }
+    }
+}

@@ -1,0 +1,76 @@
+// Stand-in for Unity's UnityEngine.Resources and ScriptableObject (the engine cannot run here):
+// the game's art is not here, so loads give placeholders.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+    /// <summary>
+    /// Sprites and textures load as blank placeholders named after their path (one per path);
+    /// a ScriptableObject type loads as a new empty instance; anything else is missing (null).
+    /// </summary>
+    public static partial class Resources
+    {
+        static readonly Dictionary<string, Object> loaded = new Dictionary<string, Object>();
+
+        public static T Load<T>(string path) where T : Object
+        {
+            Type type = typeof(T);
+            if (typeof(ScriptableObject).IsAssignableFrom(type))
+            {
+                ScriptableObject created = ScriptableObject.CreateInstance(type);
+                created.name = path;
+                return (T)(Object)created;
+            }
+            if (type != typeof(Sprite) && type != typeof(Texture) && type != typeof(Texture2D))
+            {
+                return null;
+            }
+            string key = type.Name + ":" + path;
+            if (!loaded.TryGetValue(key, out Object asset))
+            {
+                loaded[key] = asset = type == typeof(Sprite) ? new Sprite() : new Texture2D();
+                asset.name = path;
+            }
+            return (T)asset;
+        }
+
+        /// <summary>Nothing tells which placeholders are still referenced, so all stay loaded.</summary>
+        public static AsyncOperation UnloadUnusedAssets()
+        {
+            return new AsyncOperation { isDone = true };
+        }
+
+        /// <summary>Forgets the asset; the next Load of its path gives a new one.</summary>
+        public static void UnloadAsset(Object assetToUnload)
+        {
+            foreach (string key in loaded.Where(pair => ReferenceEquals(pair.Value, assetToUnload)).Select(pair => pair.Key).ToArray())
+            {
+                loaded.Remove(key);
+            }
+        }
+
+        internal static void Clear()
+        {
+            loaded.Clear();
+        }
+    }
+
+    /// <summary>A data asset; created instances get Awake and OnEnable like Unity's.</summary>
+    public partial class ScriptableObject : Object
+    {
+        public static T CreateInstance<T>() where T : ScriptableObject
+        {
+            return (T)CreateInstance(typeof(T));
+        }
+
+        public static ScriptableObject CreateInstance(Type type)
+        {
+            var created = (ScriptableObject)Activator.CreateInstance(type, true);
+            Engine.Send(created, "Awake");
+            Engine.Send(created, "OnEnable");
+            return created;
+        }
+    }
+}

@@ -47,12 +47,11 @@ namespace com.ixnenor.mazemilitia
         }
 
         /// <summary>
-        /// Called when the room is left: forgets that room's type and maze.
+        /// Called when the room is left: forgets that room's type.
         /// </summary>
         public void LeftRoom()
         {
             roomtype = RoomType.Private;
-            Mazename = string.Empty;
         }
 
         public static void SetGameGoldCurrency(string gold)

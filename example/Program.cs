@@ -1,0 +1,21 @@
+// Starts the game in the host: boots to the main menu, then runs the steps given as arguments.
+using System;
+using System.IO;
+
+internal static class Program
+{
+    /// <summary>
+    /// Saves and PlayerPrefs go to MAZE_DATA (default ./maze-data); MAZE_REMOTE_CONFIG names the
+    /// remote config JSON file.
+    /// </summary>
+    public static void Main(string[] args)
+    {
+        string data = Environment.GetEnvironmentVariable("MAZE_DATA") ?? Path.Combine(Directory.GetCurrentDirectory(), "maze-data");
+        Host.Boot(Path.GetFullPath(data), Environment.GetEnvironmentVariable("MAZE_REMOTE_CONFIG"), Console.Write);
+        foreach (string step in args)
+        {
+            Host.Step(step);
+            Console.Write(Host.Screen(step));
+        }
+    }
+}

@@ -1,3 +1,4 @@
+using Ixnenor.MazeMilitia.Gameplaycode;
 using UnityEngine;
 
 namespace torrelio.ui.mazemilitia
@@ -9,12 +10,14 @@ namespace torrelio.ui.mazemilitia
     public class Equipments : MonoBehaviour
     {
         /// <summary>
-        /// Shows the panel. Its own hide is added to the back actions, after the menu's.
+        /// Shows the panel and takes away the loading screen the menu showed before it. Its own hide
+        /// is added to the back actions, after the menu's.
         /// </summary>
         public void EnableInUi()
         {
             gameObject.SetActive(true);
             MainMenuManager.Instance.BackgroundManager(1);
+            StartScreenUIManager.Instance.EnableLoadingScreen(false);
             MainMenuManager.Instance.SetBackButtonPressEvent(DisableInUi);
         }
 

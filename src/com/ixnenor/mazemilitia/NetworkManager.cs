@@ -183,6 +183,7 @@ namespace com.ixnenor.mazemilitia
             if (!string.IsNullOrEmpty(codeAndMsg[1].ToString()) && codeAndMsg[1].ToString() == "Game full")
             {
                 MainMenuManager.Instance.popupPanel1.SetAtlasPopupValue("Room Full...", null, true, false, false, false, "OK");
+                MainMenuManager.Instance.popupPanel1.OpenPopup();
                 DisconnectPhoton();
             }
         }

@@ -429,6 +429,7 @@ public static class Host
             .Select((gun, i) => new MissionDataHolder { weaponName = gun, missionUpgradeValue = 500 + 250 * i }).ToList();
         InGameEvents events = Add<InGameEvents>(root);
         Make(typeof(Text), events.inGamePlayEventImage.transform, "EventName");
+        events.inGamePlayEventImage.transform.SetParent(events.inGamePlayEvents.transform, false);
         Deactivate(events.inGamePlayEvents.transform);
 
         UIManager ui = Add<UIManager>(root);
@@ -508,7 +509,8 @@ public static class Host
         menu.levelUpgradePopup.BonusGoldValue = Enumerable.Range(1, 60).Select(level => 5 * level).ToArray();
         NewObject("ThirdDayDailyBonus", menu.newsFeedUiPanel.transform);
         NewObject("FifthDayDailyBonus", menu.newsFeedUiPanel.transform);
-        Add<FBLeaderboard>(menu.profilePanel.transform);
+        FBLeaderboard leaderboard = Add<FBLeaderboard>(menu.profilePanel.transform);
+        leaderboard.yourRank = Add<FBLeaderboardPlayer>(leaderboard.transform, "yourRank");
         BuildCharacterSelection(menu.equipmentPanel.transform);
         return menu;
     }
@@ -547,14 +549,14 @@ public static class Host
     }
 
     /// <summary>
-    /// The match: its GameManager, the local player with the equipped guns and explosives (the
-    /// remote bomb with both views), and the managers the HUD asks.
+    /// The match: its GameManager, the local player carrying every gun (the equipped ones in its
+    /// set, so a gun bought in the match can join it) and the explosives (the remote bomb with
+    /// both views), and the managers the HUD asks.
     /// </summary>
     static void BuildMatch()
     {
         Add<CameraManager>(null);
         Add<PhotonPlayerInstantiation>(null);
-        MatchGameManager match = Add<MatchGameManager>(null, "GameManager");
         Add<WeaponSetManager>(null);
 
         GameData data = SaveData.Instance.Gamedata;
@@ -564,7 +566,7 @@ public static class Host
         player.playerId.PlayerName = data.playerProfile.playerName;
         player.playerId.isLocal = true;
         playerObject.AddComponent<WeaponManagerPhoton>().Mediator = new WeaponManagerMediator(player);
-        foreach (string gun in new[] { data.equipedPrimaryGunName, data.equipedSecondaryGunName, "FragGrenade", "RemoteC4" })
+        foreach (string gun in Guns(WeaponCategory.Primary).Concat(Guns(WeaponCategory.Secondary)).Concat(new[] { "FragGrenade", "RemoteC4" }))
         {
             var weapon = Add<WeaponCommonProperties>(playerObject.transform, gun);
             weapon.weaponId = WeaponUpgradeDataHolder.Instance.GetWeaponUpgradeDataOf(gun).weaponId;
@@ -572,7 +574,7 @@ public static class Host
             weapon.magazineSize = weapon.weaponType == WeaponType.Gun ? 30 : 1;
             weapon.CurrentAmmo = weapon.magazineSize;
             weapon.TotalAmmo = weapon.weaponType == WeaponType.Gun ? 90 : 2;
-            if (weapon.weaponType == WeaponType.Gun)
+            if (gun == data.equipedPrimaryGunName || gun == data.equipedSecondaryGunName)
             {
                 player.weaponManager.weaponSet.Add(weapon);
             }
@@ -586,6 +588,7 @@ public static class Host
         }
         model.AddComponent<PlayerSelectGunChecker>();
         Add<GunPickupObjectHandle>(null, "GunPickup", false);
+        MatchGameManager match = Add<MatchGameManager>(null, "GameManager");
         match.LocalPlayer = player;
         match.playerList[PhotonNetwork.player == null ? 1 : PhotonNetwork.player.ID] = player;
     }

@@ -89,10 +89,12 @@ namespace torrelio.ui.mazemilitia
             this.InvokeAction(FillContainer, .5f);
             TopbarValuesSet();
             ExplosiveValueSet();
+            DataManager.Instance.Gamedata.propertyValueChanged += ValueChanged;
         }
 
         private void OnDisable()
         {
+            DataManager.Instance.Gamedata.propertyValueChanged -= ValueChanged;
             // Cash purchases only set the flag, and the data is saved once here instead of after
             // every click.
             if (_isDataChanged) {

@@ -20,12 +20,18 @@ namespace Heyzap
         private static bool available;
         protected static Action<string, string> displayListener;
 
+        /// <summary>
+        /// Stand-in setting: the ad network has no ad of this kind, so none is available.
+        /// </summary>
+        public static bool NoFill;
+
         static HZAd()
         {
             Engine.Resetting += () =>
             {
                 available = false;
                 displayListener = null;
+                NoFill = false;
             };
         }
 
@@ -36,7 +42,7 @@ namespace Heyzap
 
         public static bool IsAvailable()
         {
-            return available;
+            return available && !NoFill;
         }
 
         /// <summary>
@@ -44,7 +50,7 @@ namespace Heyzap
         /// </summary>
         protected static void Play(string result)
         {
-            if (!available)
+            if (!IsAvailable())
             {
                 return;
             }

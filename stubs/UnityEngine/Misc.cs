@@ -122,7 +122,7 @@ namespace UnityEngine
         /// <summary>Records the movie it would play.</summary>
         public static bool PlayFullScreenMovie(string path, Color bgColor, FullScreenMovieControlMode controlMode)
         {
-            Engine.Record("Movie " + path);
+            Engine.Record("Movie " + path + " (" + controlMode + " controls)");
             return true;
         }
     }

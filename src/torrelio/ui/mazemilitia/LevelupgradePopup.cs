@@ -124,6 +124,7 @@ namespace torrelio.ui.mazemilitia
 			delegate
 			{
 				MainMenuManager.Instance.popupPanel1.SetAtlasPopupValue("Video inventory not available, Please try later.", null, true, false);
+				MainMenuManager.Instance.popupPanel1.OpenPopup();
 			});
 		}
 

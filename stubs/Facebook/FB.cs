@@ -22,12 +22,9 @@ namespace Facebook.Unity
         {
             Engine.Resetting += () =>
             {
-                IsInitialized = false;
                 AccessToken.CurrentAccessToken = null;
             };
         }
-
-        public static bool IsInitialized { get; internal set; }
 
         public static bool IsLoggedIn
         {
@@ -36,7 +33,6 @@ namespace Facebook.Unity
 
         public static void Init(InitDelegate onInitComplete)
         {
-            IsInitialized = true;
             onInitComplete?.Invoke();
         }
 
@@ -58,7 +54,7 @@ namespace Facebook.Unity
             HashSet<string> granted = new HashSet<string>(permissions);
             if (IsLoggedIn)
                 granted.UnionWith(AccessToken.CurrentAccessToken.Permissions);
-            AccessToken.CurrentAccessToken = new AccessToken(FacebookGraph.MeId, granted);
+            AccessToken.CurrentAccessToken = new AccessToken(granted);
             Engine.Record("Facebook login " + FacebookGraph.MeId + " [" + string.Join(",", granted) + "]");
             callback?.Invoke(new GraphResult(new Dictionary<string, object> { { "user_id", FacebookGraph.MeId } }, null));
         }
@@ -90,12 +86,10 @@ namespace Facebook.Unity
     {
         public static AccessToken CurrentAccessToken { get; internal set; }
 
-        public string UserId { get; private set; }
         public IEnumerable<string> Permissions { get; private set; }
 
-        internal AccessToken(string userId, IEnumerable<string> permissions)
+        internal AccessToken(IEnumerable<string> permissions)
         {
-            UserId = userId;
             Permissions = permissions;
         }
     }

@@ -1,6 +1,5 @@
 // Stand-in for the Facebook SDK's result types (IResult, IGraphResult, ILoginResult).
 using System.Collections.Generic;
-using Newtonsoft.Json;
 
 namespace Facebook.Unity
 {
@@ -8,7 +7,6 @@ namespace Facebook.Unity
     {
         string Error { get; }
         IDictionary<string, object> ResultDictionary { get; }
-        string RawResult { get; }
     }
 
     public interface IGraphResult : IResult
@@ -23,13 +21,11 @@ namespace Facebook.Unity
     {
         public string Error { get; private set; }
         public IDictionary<string, object> ResultDictionary { get; private set; }
-        public string RawResult { get; private set; }
 
         public GraphResult(Dictionary<string, object> answer, string error)
         {
             Error = error;
             ResultDictionary = answer;
-            RawResult = error == null ? JsonConvert.SerializeObject(answer) : null;
         }
     }
 }

@@ -73,11 +73,6 @@ public static class PhotonNetwork
         get { return inRoom ? _player.room.players.ToArray() : new[] { _player }; }
     }
 
-    public static PhotonPlayer[] otherPlayers
-    {
-        get { return playerList.Where(p => !p.IsLocal).ToArray(); }
-    }
-
     public static string playerName
     {
         get { return _player.NickName; }
@@ -112,17 +107,6 @@ public static class PhotonNetwork
             BackToMaster();
         });
         return true;
-    }
-
-    public static bool JoinLobby()
-    {
-        return Request(() =>
-        {
-            if (!inRoom)
-            {
-                EnterLobby();
-            }
-        });
     }
 
     /// <summary>

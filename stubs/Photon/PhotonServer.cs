@@ -21,10 +21,7 @@ public static class PhotonServer
 
     public class SentRpc
     {
-        public int ViewId;
         public string Method;
-        public PhotonTargets Target;
-        public object[] Args;
     }
 
     /// <summary>False: connecting fails, and a connected client is dropped on the next frame.</summary>

@@ -41,7 +41,7 @@ public class PhotonView : UnityEngine.MonoBehaviour
     /// </summary>
     public void RPC(string methodName, PhotonTargets target, params object[] parameters)
     {
-        PhotonServer.SentRpcs.Add(new PhotonServer.SentRpc { ViewId = viewID, Method = methodName, Target = target, Args = parameters });
+        PhotonServer.SentRpcs.Add(new PhotonServer.SentRpc { Method = methodName });
         Execute(methodName, parameters);
     }
 

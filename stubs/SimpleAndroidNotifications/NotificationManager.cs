@@ -19,7 +19,6 @@ namespace Assets.SimpleAndroidNotifications
             public int id;
             public DateTime time;
             public string title;
-            public string message;
         }
 
         /// <summary>
@@ -38,7 +37,7 @@ namespace Assets.SimpleAndroidNotifications
         public static int SendWithAppIcon(int id, TimeSpan delay, string title, string message, Color smallIconColor, NotificationIcon smallIcon, string sound)
         {
             Cancel(id);
-            Scheduled.Add(new ScheduledNotification { id = id, time = DateTime.Now + delay, title = title, message = message });
+            Scheduled.Add(new ScheduledNotification { id = id, time = DateTime.Now + delay, title = title });
             Engine.Record("Notification " + id + " in " + delay + ": " + title + " / " + message);
             return id;
         }

@@ -7,14 +7,7 @@ namespace UnityEngine
     public enum NetworkReachability
     {
         NotReachable,
-        ReachableViaCarrierDataNetwork,
         ReachableViaLocalAreaNetwork
-    }
-
-    public enum RuntimePlatform
-    {
-        Android,
-        IPhonePlayer
     }
 
     public static partial class Application
@@ -37,8 +30,6 @@ namespace UnityEngine
         public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
 
         public static bool isEditor => false;
-
-        public static RuntimePlatform platform => RuntimePlatform.Android;
 
         public static void OpenURL(string url)
         {

@@ -30,11 +30,10 @@ namespace UnityEngine
         internal static readonly List<Component> components = new List<Component>();
         internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
         internal static readonly List<Object> doomed = new List<Object>();
-        internal static readonly List<(MonoBehaviour target, string method, double at)> invokes = new List<(MonoBehaviour, string, double)>();
         static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
 
         /// <summary>
-        /// One frame: pending scene load, time, Start, Update, coroutines and invokes, Tick, LateUpdate,
+        /// One frame: pending scene load, time, Start, Update, coroutines, Tick, LateUpdate,
         /// OnGUI, end-of-frame coroutines, then the deferred Destroys.
         /// </summary>
         public static void Frame()
@@ -55,13 +54,6 @@ namespace UnityEngine
             }
             SendToLive("Update", true);
             Resume(false);
-            foreach (var call in invokes.ToArray())
-            {
-                if (now + 1e-5 >= call.at && invokes.Remove(call) && !call.target.destroyed)
-                {
-                    Send(call.target, call.method);
-                }
-            }
             foreach (Action tick in Tick?.GetInvocationList() ?? new Delegate[0])
             {
                 Guard(tick, "Tick");
@@ -105,7 +97,6 @@ namespace UnityEngine
             components.Clear();
             coroutines.Clear();
             doomed.Clear();
-            invokes.Clear();
             Recorded.Clear();
             now = 0;
             frame = 0;
@@ -219,7 +210,6 @@ namespace UnityEngine
     public static partial class Time
     {
         public static float deltaTime => Engine.FrameSeconds;
-        public static float unscaledDeltaTime => Engine.FrameSeconds;
         public static float time => (float)Engine.now;
         public static int frameCount => Engine.frame;
     }

@@ -60,11 +60,6 @@ namespace UnityEngine
             return components.OfType<T>().FirstOrDefault();
         }
 
-        public Component GetComponent(Type type)
-        {
-            return components.FirstOrDefault(type.IsInstanceOfType);
-        }
-
         public T[] GetComponents<T>()
         {
             return components.OfType<T>().ToArray();
@@ -81,26 +76,6 @@ namespace UnityEngine
             var found = new List<T>();
             Collect(found, includeInactive);
             return found.ToArray();
-        }
-
-        /// <summary>The first active GameObject with that name.</summary>
-        public static GameObject Find(string name)
-        {
-            return Engine.objects.Find(g => g.nameValue == name && g.activeInHierarchy);
-        }
-
-        /// <summary>Calls that method (no arguments) on every component that has it.</summary>
-        public void SendMessage(string methodName)
-        {
-            Component[] receivers = components.Where(c => Engine.FindMethod(c.GetType(), methodName, 0) != null).ToArray();
-            foreach (Component c in receivers)
-            {
-                Engine.Send(c, methodName);
-            }
-            if (receivers.Length == 0)
-            {
-                Debug.LogError("SendMessage " + methodName + " has no receiver!");
-            }
         }
 
         void Collect<T>(List<T> found, bool includeInactive)

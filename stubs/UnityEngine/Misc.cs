@@ -12,8 +12,6 @@ namespace UnityEngine
     {
         public static void Log(object message) => Engine.Record("Log: " + message);
 
-        public static void LogWarning(object message) => Engine.Record("Warning: " + message);
-
         public static void LogError(object message) => Engine.Record("Error: " + message);
     }
 
@@ -41,10 +39,6 @@ namespace UnityEngine
 
         /// <summary>An int from min up to but not including max.</summary>
         public static int Range(int min, int max) => min < max ? numbers.Next(min, max) : min;
-
-        public static float Range(float min, float max) => min + (float)numbers.NextDouble() * (max - min);
-
-        public static float value => (float)numbers.NextDouble();
     }
 
     public partial class Camera : Behaviour
@@ -85,7 +79,7 @@ namespace UnityEngine
     /// <summary>A placeholder sprite: one unit square.</summary>
     public partial class Sprite : Object
     {
-        public Bounds bounds => new Bounds(Vector3.zero, new Vector3(1f, 1f, 0f));
+        public Bounds bounds => new Bounds(new Vector3(1f, 1f, 0f));
     }
 
     public sealed partial class GUILayoutOption
@@ -111,9 +105,6 @@ namespace UnityEngine
 
     public enum FullScreenMovieControlMode
     {
-        Full,
-        Minimal,
-        CancelOnInput,
         Hidden
     }
 

@@ -5,7 +5,7 @@ using System.Collections;
 namespace UnityEngine
 {
     /// <summary>
-    /// A script: the engine calls its messages by name; it runs coroutines and delayed invokes.
+    /// A script: the engine calls its messages by name; it runs coroutines.
     /// </summary>
     public partial class MonoBehaviour : Behaviour
     {
@@ -30,25 +30,9 @@ namespace UnityEngine
             Stop(c => c.method == methodName);
         }
 
-        public void StopCoroutine(Coroutine routine)
-        {
-            Stop(c => c == routine);
-        }
-
         public void StopAllCoroutines()
         {
             Stop(c => true);
-        }
-
-        /// <summary>Calls the method after that many seconds of frames.</summary>
-        public void Invoke(string methodName, float time)
-        {
-            Engine.invokes.Add((this, methodName, Engine.now + time));
-        }
-
-        public void CancelInvoke()
-        {
-            Engine.invokes.RemoveAll(i => ReferenceEquals(i.target, this));
         }
 
         Coroutine Begin(IEnumerator routine, string methodName)

@@ -4,7 +4,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
-using UnityEngine.Events;
 
 namespace UnityEngine
 {
@@ -143,10 +142,6 @@ namespace UnityEngine
             if (value is Object)
             {
                 return map.TryGetValue(value, out object copy) ? copy : value;
-            }
-            if (value is UnityEventBase e)
-            {
-                return e.Copy();
             }
             if (value is Array array && array.Rank == 1)
             {

@@ -43,16 +43,6 @@ namespace UnityEngine
             Set(key, (long)value);
         }
 
-        public static float GetFloat(string key, float defaultValue = 0f)
-        {
-            return Values.TryGetValue(key, out object value) && value is double number ? (float)number : defaultValue;
-        }
-
-        public static void SetFloat(string key, float value)
-        {
-            Set(key, (double)value);
-        }
-
         public static string GetString(string key, string defaultValue = "")
         {
             return Values.TryGetValue(key, out object value) && value is string text ? text : defaultValue;
@@ -71,12 +61,6 @@ namespace UnityEngine
         public static void DeleteKey(string key)
         {
             Values.Remove(key);
-            Save();
-        }
-
-        public static void DeleteAll()
-        {
-            Values.Clear();
             Save();
         }
 

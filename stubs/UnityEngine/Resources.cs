@@ -60,11 +60,6 @@ namespace UnityEngine
     /// <summary>A data asset; created instances get Awake and OnEnable like Unity's.</summary>
     public partial class ScriptableObject : Object
     {
-        public static T CreateInstance<T>() where T : ScriptableObject
-        {
-            return (T)CreateInstance(typeof(T));
-        }
-
         public static ScriptableObject CreateInstance(Type type)
         {
             var created = (ScriptableObject)Activator.CreateInstance(type, true);

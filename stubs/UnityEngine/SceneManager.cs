@@ -8,8 +8,7 @@ namespace UnityEngine.SceneManagement
 {
     public enum LoadSceneMode
     {
-        Single,
-        Additive
+        Single
     }
 
     public partial struct Scene
@@ -41,12 +40,6 @@ namespace UnityEngine.SceneManagement
         public static void LoadScene(string sceneName)
         {
             pendingLoad = sceneName;
-        }
-
-        public static AsyncOperation LoadSceneAsync(string sceneName)
-        {
-            LoadScene(sceneName);
-            return Wait();
         }
 
         public static AsyncOperation UnloadSceneAsync(string sceneName)

@@ -1,7 +1,6 @@
 // Stand-in for Unity's UnityEngine.UI components (the engine cannot run here): plain state that
 // the host prints and taps.
 using System.Collections.Generic;
-using UnityEngine.Events;
 
 namespace UnityEngine.UI
 {
@@ -18,8 +17,6 @@ namespace UnityEngine.UI
     public partial class Image : Graphic
     {
         public Sprite sprite { get; set; }
-
-        public float fillAmount { get; set; } = 1f;
     }
 
     public partial class RawImage : Graphic
@@ -48,93 +45,44 @@ namespace UnityEngine.UI
 
     public partial class Button : Selectable
     {
-        public UnityEvent onClick { get; set; } = new UnityEvent();
     }
 
-    /// <summary>Setting isOn to a new value raises onValueChanged.</summary>
     public partial class Toggle : Selectable
     {
-        bool on;
-
-        public UnityEvent<bool> onValueChanged { get; set; } = new UnityEvent<bool>();
-
-        public bool isOn
-        {
-            get { return on; }
-            set
-            {
-                if (on != value)
-                {
-                    on = value;
-                    onValueChanged.Invoke(value);
-                }
-            }
-        }
+        public bool isOn { get; set; }
     }
 
-    /// <summary>Setting value to a new option index raises onValueChanged.</summary>
+    /// <summary>Setting value keeps it an option index.</summary>
     public partial class Dropdown : Selectable
     {
         int selected;
 
         public List<OptionData> options { get; set; } = new List<OptionData>();
 
-        public UnityEvent<int> onValueChanged { get; set; } = new UnityEvent<int>();
-
         public int value
         {
             get { return selected; }
-            set
-            {
-                value = Mathf.Clamp(value, 0, Mathf.Max(options.Count - 1, 0));
-                if (selected != value)
-                {
-                    selected = value;
-                    onValueChanged.Invoke(value);
-                }
-            }
+            set { selected = Mathf.Clamp(value, 0, Mathf.Max(options.Count - 1, 0)); }
         }
 
         public partial class OptionData
         {
-            public OptionData()
-            {
-            }
-
             public OptionData(string text)
             {
-                this.text = text;
             }
-
-            public string text { get; set; }
         }
     }
 
     public partial class InputField : Selectable
     {
         public string text { get; set; } = "";
-
-        public UnityEvent<string> onEndEdit { get; set; } = new UnityEvent<string>();
     }
 
-    /// <summary>The value stays within minValue..maxValue; a new value raises onValueChanged.</summary>
+    /// <summary>The value stays within 0..maxValue.</summary>
     public partial class Slider : Selectable
     {
         float current;
-        float min;
         float max = 1f;
-
-        public UnityEvent<float> onValueChanged { get; set; } = new UnityEvent<float>();
-
-        public float minValue
-        {
-            get { return min; }
-            set
-            {
-                min = value;
-                this.value = current;
-            }
-        }
 
         public float maxValue
         {
@@ -149,15 +97,7 @@ namespace UnityEngine.UI
         public float value
         {
             get { return current; }
-            set
-            {
-                value = Mathf.Clamp(value, min, max);
-                if (current != value)
-                {
-                    current = value;
-                    onValueChanged.Invoke(value);
-                }
-            }
+            set { current = Mathf.Clamp(value, 0f, max); }
         }
     }
 
@@ -169,10 +109,6 @@ namespace UnityEngine.UI
     }
 
     public partial class GridLayoutGroup : MonoBehaviour
-    {
-    }
-
-    public partial class LayoutElement : MonoBehaviour
     {
     }
 }

@@ -59,8 +59,6 @@ namespace UnityEngine
 
         public string url { get; }
 
-        public bool isDone => true;
-
         /// <summary>Null on success.</summary>
         public string error { get; }
 

@@ -54,8 +54,7 @@ namespace node
         /// </summary>
         public void OnRoundLimitCompleted()
         {
-            usageCount = 0;
-            ClearBombs();
+            OnPlayerRespawned();
         }
 
         void ClearBombs()

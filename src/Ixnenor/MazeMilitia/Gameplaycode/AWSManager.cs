@@ -36,8 +36,6 @@ namespace Ixnenor.MazeMilitia.Gameplaycode
 
         void Start()
         {
-            if (Instance != this)
-                return;
             AwsCloud.IdentityChanged += OnIdentityChanged;
             AwsCloud.DatasetSynced += OnDatasetSynced;
             torrelio.ui.mazemilitia.DataManager.Instance.Gamedata.RegisterDataValueChangedEvent(OnDataChanged);

@@ -5,8 +5,5 @@ namespace Ixnenor.MazeMilitia.Gameplaycode
     /// </summary>
     public interface IPlayerParticipant
     {
-        bool IsAI { get; set; }
-        bool IsLocalPlayer();
-        bool IsServer();
     }
 }

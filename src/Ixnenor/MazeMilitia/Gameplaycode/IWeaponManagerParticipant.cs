@@ -5,6 +5,5 @@ namespace Ixnenor.MazeMilitia.Gameplaycode
     /// </summary>
     public interface IWeaponManagerParticipant
     {
-        WeaponManagerMediator Mediator { get; set; }
     }
 }

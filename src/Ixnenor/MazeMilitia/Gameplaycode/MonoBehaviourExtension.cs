@@ -9,10 +9,8 @@ namespace Ixnenor.MazeMilitia.Gameplaycode
     public static class MonoBehaviourExtension
     {
         /// <summary>
-        /// Runs the action after delay seconds, in a coroutine of the given behaviour, so it stops
-        /// when that behaviour's object is disabled or destroyed. A behaviour whose object is
-        /// already inactive cannot run coroutines (NoInternetPopup hides itself first), so its
-        /// action waits on the MEC timer instead.
+        /// Runs the action after delay seconds in a coroutine of mono (it stops with mono's
+        /// object). An inactive object cannot run coroutines, so then the MEC timer waits.
         /// </summary>
         public static void InvokeAction(this MonoBehaviour mono, Action action, float delay)
         {

@@ -30,7 +30,6 @@ namespace com.ixnenor.mazemilitia
 
         internal void Save()
         {
-            Directory.CreateDirectory(Application.persistentDataPath);
             File.WriteAllText(FilePath, JsonConvert.SerializeObject(this));
         }
     }

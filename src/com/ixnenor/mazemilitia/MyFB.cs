@@ -66,8 +66,7 @@ namespace com.ixnenor.mazemilitia
             StartGameUI.Instance.EnableMainUI();
             if (PlayerPrefs.GetInt("Tutorial", 0) == 1)
                 StartScreenUIManager.Instance.EnableLoadingScreen(false);
-            if (MainMenuManager.Instance != null)
-                MainMenuManager.Instance.ManageOnlineMultiplayerButton();
+            MainMenuManager.Instance.ManageOnlineMultiplayerButton();
         }
 
         void OnProfileLoaded(IGraphResult result)

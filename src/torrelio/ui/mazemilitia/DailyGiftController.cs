@@ -10,11 +10,9 @@ namespace torrelio.ui.mazemilitia
     public class DailyGiftController : MonoBehaviour
     {
         /// <summary>
-        /// When the last gift was given before today, advances GameData.DayCount (wrapping at the
-        /// table length: maxDayDailyBonus when DbMaxDayCount equals it, else minDayDailyBonus),
-        /// stamps LastGiftDateTime, shows the gift panel and calls onDayReward with the 0-based
-        /// day, then callback. On the same day it does nothing. days (28 from the menu) is not
-        /// used: the table length comes from the save.
+        /// Once per day: advances GameData.DayCount (wrapping at maxDayDailyBonus when
+        /// DbMaxDayCount equals it, else at minDayDailyBonus), shows the gift panel and calls
+        /// onDayReward with the 0-based day, then callback. days is not used.
         /// </summary>
         public void Start(Action<int> onDayReward, int days, Action callback)
         {

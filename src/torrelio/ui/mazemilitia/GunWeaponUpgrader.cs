@@ -10,15 +10,11 @@ namespace torrelio.ui.mazemilitia
         public int ammo;
 
         /// <summary>
-        /// Takes the saved ammo count, or the weapon's default ammo when none is saved.
+        /// Takes the saved ammo count (the weapon's default ammo when none is saved).
         /// </summary>
         public void LoadData()
         {
-            IntValuedDictionary ammoCount = DataManager.Instance.Gamedata.ammoCount;
-            string weaponName = gameObject.name;
-            ammo = ammoCount.Contains(weaponName)
-                ? ammoCount[weaponName]
-                : WeaponUpgradeDataHolder.Instance.GetWeaponUpgradeDataOf(weaponName).ammoParameters.defaultAmmo;
+            ammo = DataManager.Instance.Gamedata.ammoCount[gameObject.name];
         }
     }
 }

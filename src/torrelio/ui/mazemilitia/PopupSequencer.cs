@@ -32,9 +32,6 @@ namespace torrelio.ui.mazemilitia
                 case "LevelupgradePopup":
                     MainMenuManager.Instance.levelUpgradePopup.gameObject.SetActive(true);
                     break;
-                case "EnterNamePopup":
-                    MainMenuManager.Instance.enternamePopup.OpenPopup();
-                    break;
             }
         }
     }

@@ -102,15 +102,4 @@ namespace torrelio.ui.mazemilitia
             fullGamePlayControls.SetActive(enable);
         }
     }
-
-    /// <summary>
-    /// Panel shown while the player waits to respawn.
-    /// </summary>
-    public class RespawningUiPanel : MonoBehaviour
-    {
-        public void DisableInUi()
-        {
-            gameObject.SetActive(false);
-        }
-    }
 }

@@ -9,15 +9,4 @@ namespace torrelio.ui.mazemilitia
     {
         public RewardPanel rewardPanel;
     }
-
-    /// <summary>
-    /// Reward part of the scoreboard.
-    /// </summary>
-    public class RewardPanel : MonoBehaviour
-    {
-        /// <summary>
-        /// Whether the match shown was won.
-        /// </summary>
-        public bool IsGameVictory { get; set; }
-    }
 }

@@ -1,0 +1,11 @@
+using System;
+
+namespace Ixnenor.MazeMilitia.Gameplaycode
+{
+    [Serializable]
+    public class PlayerMissionProgress
+    {
+        public int NoOfDeaths;
+        public int NoOfKills;
+    }
+}

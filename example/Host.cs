@@ -8,8 +8,11 @@ using System.Reflection;
 using System.Text;
 using Assets.Script.AchievementManagers;
 using Assets.SimpleAndroidNotifications;
+using com.clans.server;
 using com.clans.support;
 using com.ixnenor.mazemilitia;
+using Facebook.Unity;
+using Firebase.Messaging;
 using Firebase.RemoteConfig;
 using Ixnenor.MazeMilitia.Gameplaycode;
 using PathologicalGames;
@@ -55,14 +58,16 @@ public static class Host
 
     /// <summary>
     /// Starts from a clean engine with saves in dataPath: loads the first scene and runs frames
-    /// until the main menu has loaded and settled. show gets the logo and the menu screens.
+    /// until the main menu has loaded and settled. show gets the logo and the menu screens;
+    /// friendsFile fills the Facebook graph with the stand-in user's friends.
     /// </summary>
-    public static void Boot(string dataPath, string remoteConfigFile = null, Action<string> show = null)
+    public static void Boot(string dataPath, string remoteConfigFile = null, Action<string> show = null, string friendsFile = null)
     {
         Engine.Reset();
         ClearGameStatics();
         Application.persistentDataPath = dataPath;
         FirebaseRemoteConfig.FetchFile = remoteConfigFile;
+        FacebookGraph.AddFriends(friendsFile);
         WebBackend.RedirectFcm();
         RegisterScenes();
         SceneManager.LoadScene("Logo");
@@ -90,22 +95,47 @@ public static class Host
     }
 
     /// <summary>
-    /// One user step, then SettleSeconds of frames: "wait:N" runs N seconds, "Type.field=text"
-    /// types into that InputField (or sets that Dropdown or Toggle), "Type.Method[:arg,...]" taps.
+    /// One user step, then SettleSeconds of frames: "wait:N" runs N seconds, "push:k=v&amp;k=v"
+    /// delivers that push, "gui:Label" clicks that GUILayout button, "network:off|on" sets the
+    /// internet reachability, "Type.field=text" types into that InputField (or sets that Dropdown
+    /// or Toggle), "Type.SetActive:true|false" switches that component's object,
+    /// "Type.Method[:arg,...]" taps.
     /// </summary>
     public static void Step(string step)
     {
-        if (step.StartsWith("wait:"))
+        string[] device = step.Split(new[] { ':' }, 2);
+        switch (device.Length > 1 ? device[0] : null)
         {
-            Engine.Run(float.Parse(step.Substring(5), CultureInfo.InvariantCulture));
-        }
-        else if (step.Contains('='))
-        {
-            Enter(step.Substring(0, step.IndexOf('=')), step.Substring(step.IndexOf('=') + 1));
-        }
-        else
-        {
-            Tap(step);
+            case "wait":
+                if (float.TryParse(device[1], NumberStyles.Float, CultureInfo.InvariantCulture, out float seconds))
+                {
+                    Engine.Run(seconds);
+                }
+                else
+                {
+                    Engine.Record("Host: wait takes seconds, not " + device[1]);
+                }
+                break;
+            case "push":
+                FirebaseMessaging.Deliver(device[1].Split('&').Select(pair => pair.Split(new[] { '=' }, 2))
+                    .ToDictionary(pair => pair[0], pair => pair.Length > 1 ? pair[1] : string.Empty));
+                break;
+            case "gui":
+                GUILayout.Click(device[1]);
+                break;
+            case "network":
+                Application.internetReachability = device[1] == "off" ? NetworkReachability.NotReachable : NetworkReachability.ReachableViaLocalAreaNetwork;
+                break;
+            default:
+                if (step.Contains('=') && step.IndexOf('=') < (step + ":").IndexOf(':'))
+                {
+                    Enter(step.Substring(0, step.IndexOf('=')), step.Substring(step.IndexOf('=') + 1));
+                }
+                else
+                {
+                    Tap(step);
+                }
+                break;
         }
         Engine.Run(SettleSeconds);
     }
@@ -152,6 +182,11 @@ public static class Host
         string[] args = parts.Length > 1 ? parts[1].Split(',') : new string[0];
         int dot = parts[0].LastIndexOf('.');
         Component target = dot > 0 ? Find(parts[0].Substring(0, dot)) : null;
+        if (target != null && parts[0].EndsWith(".SetActive") && args.Length == 1 && bool.TryParse(args[0], out bool active))
+        {
+            target.gameObject.SetActive(active);
+            return;
+        }
         MethodInfo method = target?.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public)
             .Where(m => m.Name == parts[0].Substring(dot + 1) && m.GetParameters().Count(p => !p.IsOptional) <= args.Length && m.GetParameters().Length >= args.Length)
             .OrderBy(m => m.GetParameters().Length).FirstOrDefault();
@@ -160,23 +195,47 @@ public static class Host
             Engine.Record("Host: no " + parts[0] + " taking " + args.Length + " argument(s)");
             return;
         }
+        object[] values;
         try
         {
-            method.Invoke(target, method.GetParameters().Select((p, i) => i < args.Length ? Convert(args[i], p.ParameterType) : p.DefaultValue).ToArray());
+            values = method.GetParameters().Select((p, i) => i < args.Length ? Convert(args[i], p.ParameterType, target.transform) : p.DefaultValue).ToArray();
+        }
+        catch (Exception e)
+        {
+            Engine.Record("Host: " + step + ": " + e.Message);
+            return;
+        }
+        try
+        {
+            method.Invoke(target, values);
         }
         catch (TargetInvocationException e)
         {
             Console.Error.WriteLine("Exception in " + parts[0] + ": " + e.InnerException);
             Engine.Record("Exception: " + e.InnerException.GetType().FullName + ": " + e.InnerException.Message + " (in " + parts[0] + ")");
         }
-        catch (Exception e) when (e is FormatException || e is ArgumentException || e is OverflowException)
-        {
-            Engine.Record("Host: " + step + ": " + e.Message);
-        }
     }
 
-    static object Convert(string text, Type type)
+    /// <summary>
+    /// A GameObject or component argument is the object of that name under the tapped component
+    /// (as a scene's button passes itself); a TimeSpan parses as hh:mm:ss.
+    /// </summary>
+    static object Convert(string text, Type type, Transform under)
     {
+        if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
+        {
+            Component named = under.GetComponentsInChildren<Component>(true)
+                .FirstOrDefault(c => c.name == text && (type == typeof(GameObject) || type.IsInstanceOfType(c)));
+            if (named == null)
+            {
+                throw new ArgumentException("no " + type.Name + " named " + text + " under " + under.name);
+            }
+            return type == typeof(GameObject) ? named.gameObject : (object)named;
+        }
+        if (type == typeof(TimeSpan))
+        {
+            return TimeSpan.Parse(text, CultureInfo.InvariantCulture);
+        }
         return type.IsEnum ? Enum.Parse(type, text, true) : System.Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
     }
 
@@ -436,6 +495,7 @@ public static class Host
         Deactivate(Fields(typeof(UIManager)).Select(f => (Component)f.GetValue(ui)).ToArray());
         Add<Status>(ui.online_CreateJoinPanel.transform).gameObject.AddComponent<Text>();
         Add<ClanTimer>(ui.clanPanel.transform);
+        Add<ClanManager>(ui.transform);
 
         MainMenuManager menu = BuildMenu(root);
         StartGameUI startGameUI = Add<StartGameUI>(root);
@@ -484,13 +544,15 @@ public static class Host
             return button;
         }).ToArray();
         InGameRespawn respawn = menu.inGameRespawn;
+        respawn.primaryWeapons.name = respawn.primaryWeaponObject.name;
+        respawn.secondaryWeapons.name = respawn.secondaryWeaponObject.name;
         foreach (string gun in Guns(WeaponCategory.Primary))
         {
-            Add<Button>(respawn.primaryWeaponObject.content, gun);
+            Add<Button>(respawn.primaryWeaponObject.content, gun).GetComponentInChildren<Text>(true).text = gun;
         }
         foreach (string gun in Guns(WeaponCategory.Secondary))
         {
-            Add<Button>(respawn.secondaryWeaponObject.content, gun);
+            Add<Button>(respawn.secondaryWeaponObject.content, gun).GetComponentInChildren<Text>(true).text = gun;
         }
         Deactivate(respawn.buyPopup.transform, respawn.minusAnimationText, respawn.equipedImage);
 

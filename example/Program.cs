@@ -6,12 +6,12 @@ internal static class Program
 {
     /// <summary>
     /// Saves and PlayerPrefs go to MAZE_DATA (default ./maze-data); MAZE_REMOTE_CONFIG names the
-    /// remote config JSON file.
+    /// remote config JSON file, MAZE_FRIENDS the Facebook friends JSON file.
     /// </summary>
     public static void Main(string[] args)
     {
         string data = Environment.GetEnvironmentVariable("MAZE_DATA") ?? Path.Combine(Directory.GetCurrentDirectory(), "maze-data");
-        Host.Boot(Path.GetFullPath(data), Environment.GetEnvironmentVariable("MAZE_REMOTE_CONFIG"), Console.Write);
+        Host.Boot(Path.GetFullPath(data), Environment.GetEnvironmentVariable("MAZE_REMOTE_CONFIG"), Console.Write, Environment.GetEnvironmentVariable("MAZE_FRIENDS"));
         foreach (string step in args)
         {
             Host.Step(step);

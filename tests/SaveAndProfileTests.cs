@@ -265,7 +265,7 @@ public class SaveAndProfileTests : Fresh
         Data.Level = level;
         Data.Experience = 50;
         LevelViewPopUP popup = MainMenuManager.Instance.levelViewPopup;
-        popup.gameObject.SetActive(true);
+        Host.Step("LevelViewPopUP.SetActive:true");
 
         int needed = DataManager.Instance.LevelUpValues[level];
         Assert.Equal(new[] { "Level " + level, "Level " + (level + 1), " 50/" + needed + " EXP", "Level " + level }, Array.ConvertAll(popup.levelViewTexts, t => t.text));
@@ -273,7 +273,7 @@ public class SaveAndProfileTests : Fresh
         Assert.Equal(50, popup.levelSlider.value);
         Assert.Equal("GUI/Medal/" + medal + "/" + level, popup.MedalImage.sprite.name);
 
-        popup.gameObject.SetActive(false);
+        Host.Step("LevelViewPopUP.SetActive:false");
         Assert.Null(popup.MedalImage.sprite);
     }
 

@@ -90,10 +90,7 @@ public class ServicesTests : Fresh
         Host.Boot(dataPath);
         ClanPanel clan = UIManager.Instance.clanPanel;
         var quickJoin = (Text)Field(clan.joinClanPanel, "quickJoinButtonText");
-        FirebaseMessaging.Deliver(new Dictionary<string, string> { { "clanid", "c7" }, { "req", "join" } });
-        Assert.Empty(quickJoin.text);
-
-        ClanManager manager = new GameObject("ClanManager").AddComponent<ClanManager>();
+        ClanManager manager = ClanManager.Instance;
         clan.gameObject.SetActive(true);
         FirebaseMessaging.Deliver(new Dictionary<string, string> { { "clanid", "c7" }, { "req", "join" } });
         Assert.Equal("c7", manager.MyClanId);
@@ -114,6 +111,11 @@ public class ServicesTests : Fresh
         Assert.Null(manager.MyClanId);
         Assert.True(clan.joinClanPanel.gameObject.activeSelf);
         Assert.False(((GameObject)Field(clan, "myClanPanel")).activeSelf);
+
+        Object.Destroy(manager.gameObject);
+        Engine.Frame();
+        FirebaseMessaging.Deliver(new Dictionary<string, string> { { "clanid", "c8" }, { "req", "join" } });
+        Assert.True(clan.joinClanPanel.gameObject.activeSelf);
     }
 
     [Fact]

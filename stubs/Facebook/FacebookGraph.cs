@@ -1,5 +1,7 @@
 // Stand-in for Facebook's Graph API server: a small local graph that the host or a test fills.
 using System.Collections.Generic;
+using System.IO;
+using Newtonsoft.Json;
 using UnityEngine;
 
 namespace Facebook.Unity
@@ -50,6 +52,19 @@ namespace Facebook.Unity
         {
             Friends.Add(id);
             return AddUser(id, name, score, pictureUrl);
+        }
+
+        /// <summary>
+        /// Adds the friends listed in a JSON file: [{"id", "name", "score", "pictureUrl"}, ...]; no
+        /// file adds none.
+        /// </summary>
+        public static void AddFriends(string jsonFile)
+        {
+            if (jsonFile != null)
+            {
+                foreach (User friend in JsonConvert.DeserializeObject<List<User>>(File.ReadAllText(jsonFile)))
+                    AddFriend(friend.id, friend.name, friend.score, friend.pictureUrl);
+            }
         }
 
         static void Reset()

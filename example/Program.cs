@@ -6,11 +6,12 @@ internal static class Program
 {
     /// <summary>
     /// Saves and PlayerPrefs go to MAZE_DATA (default ./maze-data); MAZE_REMOTE_CONFIG names the
-    /// remote config JSON file.
+    /// remote config JSON file; MAZE_CLOUD the cloud folder (default "cloud" beside the saves).
     /// </summary>
     public static void Main(string[] args)
     {
         string data = Environment.GetEnvironmentVariable("MAZE_DATA") ?? Path.Combine(Directory.GetCurrentDirectory(), "maze-data");
+        Amazon.AwsCloud.Folder = Environment.GetEnvironmentVariable("MAZE_CLOUD");
         Host.Boot(Path.GetFullPath(data), Environment.GetEnvironmentVariable("MAZE_REMOTE_CONFIG"), Console.Write);
         foreach (string step in args)
         {

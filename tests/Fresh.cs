@@ -11,11 +11,13 @@ using Xunit;
 public abstract class Fresh : IDisposable
 {
     protected readonly string dataPath = Path.Combine(Path.GetTempPath(), "maze-test-" + Guid.NewGuid().ToString("N"));
+    readonly string cloudPath = Path.Combine(Path.GetTempPath(), "cloud-test-" + Guid.NewGuid().ToString("N"));
 
     protected Fresh()
     {
         Engine.Reset();
         Application.persistentDataPath = dataPath;
+        Amazon.AwsCloud.Folder = cloudPath;
     }
 
     public void Dispose()
@@ -23,5 +25,7 @@ public abstract class Fresh : IDisposable
         Engine.Reset();
         if (Directory.Exists(dataPath))
             Directory.Delete(dataPath, true);
+        if (Directory.Exists(cloudPath))
+            Directory.Delete(cloudPath, true);
     }
 }

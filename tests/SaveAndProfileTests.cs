@@ -145,68 +145,53 @@ public class SaveAndProfileTests : Fresh
     }
 
     [Fact]
-    public void CloudLoginStartsNewSaveKeepingAchievementsAndSubscribers()
+    public void FirstFacebookLoginKeepsProgressAchievementsPurchasesAndSubscribersSkipsId11AndRelocksRentals()
     {
         Host.Boot(dataPath);
         Data.achievementData["Achievements"] = "Killer";
         Data.Cash = 500;
-        Data.Unlockgun.Add("MK18");
+        Data.Unlockgun.Add("FlamerThrower");
+        Data.Unlockgun.Add("Saiga");
+        Data.RentgunsList.Add("Saiga");
+        Data.playerProfile.hasPropackPurchased = true;
+        Host.Step("MyFB.FbInit:true");
 
-        AwsCloud.LogIn("identity-2");
-        Assert.False(DataManager.Instance.IsGameDataSaved());
-        Assert.Equal(100, Data.Cash);
-        Assert.Equal(20, Data.Gold);
-        Assert.False(Data.Unlockgun.Contains("MK18"));
+        Assert.Equal(500, Data.Cash);
+        Assert.False(Data.Unlockgun.Contains("FlamerThrower"));
+        Assert.False(Data.Unlockgun.Contains("Saiga"));
+        Assert.Empty(Data.RentgunsList.customList);
         Assert.Equal("Killer", Data.achievementData["Achievements"]);
-
+        Assert.True(Data.playerProfile.hasPropackPurchased);
         Data.Victories = 1;
         Assert.Equal("1", AwsCloud.OpenDataset("PlayerInfo").Get("win"));
         Assert.Contains("FirstVictory", Data.unlockedAchievementsName);
     }
 
     [Fact]
-    public void SavedValuesSyncToAnotherDevice()
+    public void FacebookLoginOnAnotherDeviceRestoresTheCloudSave()
     {
         Host.Boot(dataPath);
         Data.Cash = 321;
         Data.Gold = 45;
-        Data.Victories = 7;
         Data.Level = 4;
         Data.LastGiftDateTime = new DateTime(2024, 5, 6);
         Data.Unlockgun.Add("MK18");
         Data.upgradeLevel["AKM"] = 3;
         Data.ammoCount["FragGrenade"] = 9;
-        var cloud = new Dictionary<string, string>(AwsCloud.OpenDataset("PlayerInfo").Values);
+        Host.Step("MyFB.FbInit:true");
 
         Host.Boot(Path.Combine(dataPath, "other-device"));
-        Data.playerProfile.hasPropackPurchased = true;
-        AwsCloud.Sync("PlayerInfo", cloud);
+        Data.Victories = 7;
+        Host.Step("MyFB.FbInit:true");
 
         Assert.Equal(321, Data.Cash);
         Assert.Equal(45, Data.Gold);
-        Assert.Equal(7, Data.Victories);
+        Assert.Equal(0, Data.Victories);
         Assert.Equal(4, Data.Level);
         Assert.Equal(new DateTime(2024, 5, 6), Data.LastGiftDateTime);
         Assert.True(Data.Unlockgun.Contains("MK18"));
         Assert.Equal(3, Data.upgradeLevel["AKM"]);
         Assert.Equal(9, Data.ammoCount["FragGrenade"]);
-        Assert.True(Data.playerProfile.hasPropackPurchased);
-    }
-
-    [Fact]
-    public void SyncKeepsResetValueForMissingKeysSkipsId11AndRelocksRentals()
-    {
-        Host.Boot(dataPath);
-        Data.Victories = 3;
-        AwsCloud.OpenDataset("PlayerInfo").Values.Clear();
-        AwsCloud.Sync("PlayerInfo", new Dictionary<string, string> { { "cash", "" }, { "gold", "7" }, { "uGn", "0,2,5,11" }, { "rGn", "5" } });
-
-        Assert.Equal(100, Data.Cash);
-        Assert.Equal(7, Data.Gold);
-        Assert.Equal(0, Data.Victories);
-        Assert.False(Data.Unlockgun.Contains("FlamerThrower"));
-        Assert.False(Data.Unlockgun.Contains("Saiga"));
-        Assert.Empty(Data.RentgunsList.customList);
     }
 
     [Fact]

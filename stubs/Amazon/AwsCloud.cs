@@ -1,56 +1,116 @@
-// Stand-in for the game's AWS backend (Cognito identity and sync, the DynamoDB table, the Lambda function): in-process.
+// Stand-in for the game's AWS backend (Cognito identity and sync, the DynamoDB table, the Lambda function): the
+// Cognito cloud is a folder of JSON files that devices share, the table and the Lambda are in-process.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using Amazon.CognitoSync.SyncManager;
+using Newtonsoft.Json;
 using UnityEngine;
 
 namespace Amazon
 {
     /// <summary>
-    /// The cloud account: the signed-in Cognito identity with its datasets, the rows put into
-    /// tables and the Lambda invocations. <see cref="LogIn"/> and <see cref="Sync"/> are the
-    /// stand-in calls a test or the host makes. Cleared on Engine.Resetting.
+    /// The cloud account. The Cognito cloud lives in <see cref="Folder"/>: logins.json links Facebook
+    /// ids to identity ids, and each identity keeps its datasets there. A device keeps its identity in
+    /// PlayerPrefs (its own unauthenticated one until a login takes another) and its local datasets
+    /// in its save folder. Table rows and Lambda invocations are recorded. Cleared on Engine.Resetting.
     /// </summary>
     public static class AwsCloud
     {
-        public static string IdentityId;
+        const string IdentityKey = "CognitoIdentityId";
+
+        static string folder;
+        static readonly Dictionary<string, Dataset> datasets = new Dictionary<string, Dataset>();
+
         public static event Action<string> IdentityChanged;
         public static event Action<Dataset> DatasetSynced;
 
-        public static readonly Dictionary<string, Dataset> Datasets = new Dictionary<string, Dataset>();
         public static readonly List<KeyValuePair<string, Dictionary<string, string>>> TableItems = new List<KeyValuePair<string, Dictionary<string, string>>>();
         public static readonly List<KeyValuePair<string, string>> LambdaCalls = new List<KeyValuePair<string, string>>();
 
         static AwsCloud()
         {
             Engine.Resetting += Reset;
-            Reset();
         }
 
         static void Reset()
         {
-            IdentityId = "unauthenticated";
             IdentityChanged = null;
             DatasetSynced = null;
-            Datasets.Clear();
+            datasets.Clear();
             TableItems.Clear();
             LambdaCalls.Clear();
         }
 
         /// <summary>
-        /// The dataset of that name for the signed-in identity, created empty the first time.
+        /// The cloud's folder (a setting); null means "cloud" beside the save folder.
+        /// </summary>
+        public static string Folder
+        {
+            get { return folder ?? Path.Combine(Path.GetDirectoryName(Path.GetFullPath(Application.persistentDataPath).TrimEnd(Path.DirectorySeparatorChar)), "cloud"); }
+            set { folder = value; }
+        }
+
+        static string IdentityId
+        {
+            get
+            {
+                if (!PlayerPrefs.HasKey(IdentityKey))
+                    PlayerPrefs.SetString(IdentityKey, Guid.NewGuid().ToString());
+                return PlayerPrefs.GetString(IdentityKey);
+            }
+        }
+
+        /// <summary>
+        /// Signs this device in with that Facebook user. The first time the user is linked to this
+        /// device's identity; a user linked to another identity makes this device take that one and
+        /// raises <see cref="IdentityChanged"/>.
+        /// </summary>
+        public static void LogInWithFacebook(string facebookId)
+        {
+            string path = Path.Combine(Folder, "logins.json");
+            Dictionary<string, string> logins = Read<Dictionary<string, string>>(path);
+            string identityId;
+            if (!logins.TryGetValue(facebookId, out identityId))
+            {
+                logins[facebookId] = identityId = IdentityId;
+                Write(path, logins);
+            }
+            Engine.Record("Cognito login " + facebookId + ": identity " + identityId);
+            if (identityId != IdentityId)
+            {
+                PlayerPrefs.SetString(IdentityKey, identityId);
+                IdentityChanged?.Invoke(identityId);
+            }
+        }
+
+        /// <summary>
+        /// This device's local copy of the dataset of that name for its identity.
         /// </summary>
         public static Dataset OpenDataset(string name)
         {
-            string key = IdentityId + "/" + name;
+            string path = Path.Combine(Application.persistentDataPath, "CognitoSync", IdentityId, name + ".json");
             Dataset dataset;
-            if (!Datasets.TryGetValue(key, out dataset))
-            {
-                dataset = new Dataset(name);
-                Datasets[key] = dataset;
-            }
+            if (!datasets.TryGetValue(path, out dataset))
+                datasets[path] = dataset = new Dataset(name, path, Path.Combine(Folder, IdentityId, name + ".json"));
             return dataset;
+        }
+
+        internal static void RaiseSynced(Dataset dataset)
+        {
+            DatasetSynced?.Invoke(dataset);
+        }
+
+        internal static T Read<T>(string path) where T : new()
+        {
+            return File.Exists(path) ? JsonConvert.DeserializeObject<T>(File.ReadAllText(path)) : new T();
+        }
+
+        internal static void Write(string path, object value)
+        {
+            Directory.CreateDirectory(Path.GetDirectoryName(path));
+            File.WriteAllText(path, JsonConvert.SerializeObject(value, Formatting.Indented));
         }
 
         public static void PutItem(string table, Dictionary<string, string> item)
@@ -63,31 +123,6 @@ namespace Amazon
         {
             LambdaCalls.Add(new KeyValuePair<string, string>(function, payload));
             Engine.Record("Lambda " + function + " " + payload);
-        }
-
-        /// <summary>
-        /// Stand-in call: another user signs in on this device; raises <see cref="IdentityChanged"/>.
-        /// </summary>
-        public static void LogIn(string identityId)
-        {
-            IdentityId = identityId;
-            Engine.Record("Cognito login " + identityId);
-            IdentityChanged?.Invoke(identityId);
-        }
-
-        /// <summary>
-        /// Stand-in call: the dataset of the signed-in identity takes the given values (as if
-        /// another device had synced them) and <see cref="DatasetSynced"/> is raised with it.
-        /// </summary>
-        public static Dataset Sync(string datasetName, IDictionary<string, string> values = null)
-        {
-            Dataset dataset = OpenDataset(datasetName);
-            if (values != null)
-                foreach (KeyValuePair<string, string> pair in values)
-                    dataset.Values[pair.Key] = pair.Value;
-            Engine.Record("Cognito sync " + IdentityId + "/" + datasetName);
-            DatasetSynced?.Invoke(dataset);
-            return dataset;
         }
     }
 }

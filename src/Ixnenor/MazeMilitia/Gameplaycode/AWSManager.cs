@@ -73,6 +73,15 @@ namespace Ixnenor.MazeMilitia.Gameplaycode
                 AwsCloud.OpenDataset(PlayerDataset).Put(key, Convert.ToString(value, CultureInfo.InvariantCulture));
         }
 
+        /// <summary>
+        /// Signs in to the cloud identity of the Facebook user and synchronizes the player's dataset.
+        /// </summary>
+        public void LogInWithFacebook(string facebookId)
+        {
+            AwsCloud.LogInWithFacebook(facebookId);
+            AwsCloud.OpenDataset(PlayerDataset).Synchronize();
+        }
+
         public void PutFcmToDynamoDb(string uid, string fcmToken, Action onDone)
         {
             AwsCloud.PutItem(FcmTokenTable, new Dictionary<string, string> { { "uid", uid }, { "token", fcmToken } });

@@ -78,6 +78,7 @@ namespace com.ixnenor.mazemilitia
             }
             UserProfileInfo.UID = (string)result.ResultDictionary["id"];
             UserProfileInfo.UserName = (string)result.ResultDictionary["name"];
+            AWSManager.Instance.LogInWithFacebook(UserProfileInfo.UID);
             SendToDB.Instance.SendUserDataToServer();
         }
 

@@ -54,6 +54,7 @@ public static class Host
         SceneManager.RegisterScene("Mainmenu", BuildMainmenu);
         SceneManager.RegisterScene("LobbyScene", BuildLobbyScene);
         SceneManager.RegisterScene("WarehouseMazeOnline", BuildMatch);
+        SceneManager.RegisterScene("GunTrial", BuildTrial);
     }
 
     /// <summary>
@@ -574,6 +575,7 @@ public static class Host
         FBLeaderboard leaderboard = Add<FBLeaderboard>(menu.profilePanel.transform);
         leaderboard.yourRank = Add<FBLeaderboardPlayer>(leaderboard.transform, "yourRank");
         BuildCharacterSelection(menu.equipmentPanel.transform);
+        BuildPlayerPrefab();
         return menu;
     }
 
@@ -611,23 +613,16 @@ public static class Host
     }
 
     /// <summary>
-    /// The match: its GameManager, the local player carrying every gun (the equipped ones in its
-    /// set, so a gun bought in the match can join it) and the explosives (the remote bomb with
-    /// both views), and the managers the HUD asks.
+    /// The player prefab the game loads from Resources: a player carrying every gun (the
+    /// equipped ones make its set, so a gun bought in the match can join it) and the explosives
+    /// (the remote bomb with both views), and the gun models.
     /// </summary>
-    static void BuildMatch()
+    static void BuildPlayerPrefab()
     {
-        Add<CameraManager>(null);
-        Add<PhotonPlayerInstantiation>(null);
-        Add<WeaponSetManager>(null);
-
-        GameData data = SaveData.Instance.Gamedata;
-        GameObject playerObject = NewObject("Player", null);
+        GameObject playerObject = NewObject(PrefabManager.PlayerPrefabName, prefabs);
         playerObject.AddComponent<PhotonView>();
-        var player = (PlayerManager)Attach(playerObject, typeof(PlayerManager));
-        player.playerId.PlayerName = data.playerProfile.playerName;
-        player.playerId.isLocal = true;
-        playerObject.AddComponent<WeaponManagerPhoton>().Mediator = new WeaponManagerMediator(player);
+        Attach(playerObject, typeof(PlayerManager));
+        playerObject.AddComponent<WeaponManagerPhoton>();
         foreach (string gun in Guns(WeaponCategory.Primary).Concat(Guns(WeaponCategory.Secondary)).Concat(new[] { "FragGrenade", "RemoteC4" }))
         {
             var weapon = Add<WeaponCommonProperties>(playerObject.transform, gun);
@@ -636,12 +631,7 @@ public static class Host
             weapon.magazineSize = weapon.weaponType == WeaponType.Gun ? 30 : 1;
             weapon.CurrentAmmo = weapon.magazineSize;
             weapon.TotalAmmo = weapon.weaponType == WeaponType.Gun ? 90 : 2;
-            if (gun == data.equipedPrimaryGunName || gun == data.equipedSecondaryGunName)
-            {
-                player.weaponManager.weaponSet.Add(weapon);
-            }
         }
-        player.weaponManager.currentWeapon = player.weaponManager.weaponSet[0];
         ((RemoterEventRegister)Attach(playerObject.transform.Find("RemoteC4").gameObject, typeof(RemoterEventRegister))).isFPS = true;
         GameObject model = NewObject("Model", playerObject.transform);
         foreach (string gun in Guns(WeaponCategory.Primary))
@@ -649,10 +639,26 @@ public static class Host
             NewObject(gun, model.transform, false);
         }
         model.AddComponent<PlayerSelectGunChecker>();
+        Resources.Add(PrefabManager.PlayerPrefabName, playerObject);
+    }
+
+    /// <summary>The gun trial: the local player alone, as a scene object.</summary>
+    static void BuildTrial()
+    {
+        Add<CameraManager>(null);
+        Object.Instantiate(Resources.Load<GameObject>(PrefabManager.PlayerPrefabName));
+    }
+
+    /// <summary>
+    /// The match: its GameManager and the managers the HUD asks; the players come through Photon.
+    /// </summary>
+    static void BuildMatch()
+    {
+        Add<CameraManager>(null);
+        Add<PhotonPlayerInstantiation>(null);
+        Add<WeaponSetManager>(null);
         Add<GunPickupObjectHandle>(null, "GunPickup", false);
-        MatchGameManager match = Add<MatchGameManager>(null, "GameManager");
-        match.LocalPlayer = player;
-        match.playerList[PhotonNetwork.player == null ? 1 : PhotonNetwork.player.ID] = player;
+        Add<MatchGameManager>(null, "GameManager");
     }
 
     #endregion

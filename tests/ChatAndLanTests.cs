@@ -69,7 +69,6 @@ public class ChatAndLanTests : Fresh
     public void AMessageFromAnotherPlayerShowsInTheBoxAndForThreeSecondsInTheMatchLog()
     {
         PhotonPlayer eve = QuickPlayWithEveAndBob();
-        MainMenuManager.Instance.inGamePlayui.gameObject.SetActive(true);
         Text log = MainMenuManager.Instance.inGamePlayui.chatMessageLog;
 
         PhotonServer.RaiseEvent(eve, 2, "hello");
@@ -92,24 +91,12 @@ public class ChatAndLanTests : Fresh
         Assert.Equal("OnWeaponFire", PhotonServer.SentRpcs.Single().Method);
         Assert.Equal(30, local.weaponManager.currentWeapon.CurrentAmmo);
 
-        var copy = new GameObject("Eve");
-        copy.AddComponent<PhotonView>().owner = eve;
-        PlayerManager remote = copy.AddComponent<PlayerManager>();
-        foreach (string gun in new[] { "P26", "AKM", "FragGrenade" })
-        {
-            var weapon = new GameObject(gun).AddComponent<WeaponCommonProperties>();
-            weapon.transform.SetParent(copy.transform);
-            weapon.weaponId = WeaponUpgradeDataHolder.Instance.GetWeaponUpgradeDataOf(gun).weaponId;
-            weapon.weaponType = gun == "FragGrenade" ? WeaponType.Grenade : WeaponType.Gun;
-            weapon.magazineSize = 30;
-            weapon.CurrentAmmo = 1;
-        }
-        new GameObject("RemoteC4").AddComponent<remoter>().transform.SetParent(copy.transform);
-        WeaponManagerPhoton relay = copy.AddComponent<WeaponManagerPhoton>();
-        relay.Mediator = new WeaponManagerMediator(remote);
-        relay.SendWeaponReloadEvent();
+        PlayerManager remote = MatchGameManager.Instance.playerList[eve.ID];
+        Assert.Equal(("Eve", false, "P26"), (remote.playerId.PlayerName, remote.IsLocalPlayer(), remote.weaponManager.currentWeapon.name));
+        remote.GetComponent<WeaponManagerPhoton>().SendWeaponReloadEvent();
         Assert.Single(PhotonServer.SentRpcs);
 
+        GameObject copy = remote.gameObject;
         int view = copy.GetComponent<PhotonView>().viewID;
         PhotonServer.SendRpc(eve, view, "OnWeaponChangedListener", (byte)4, (byte)2);
         PhotonServer.SendRpc(eve, view, "ReceiveWeaponAmmoCount", (byte)4, 10, 50);

@@ -105,6 +105,19 @@ public class MainMenuTests : Fresh
     }
 
     [Fact]
+    public void GiftDayCashAndGoldAreKeptAfterQuittingThroughTheExitPopup()
+    {
+        BootOnGiftDay(2);
+        int cash = Data.Cash, gold = Data.Gold;
+        Host.Step("PopupPanel1.OnNoButtonClicked");
+        Host.Step("MainmenuHeading.OnExitButtonClicked");
+        Host.Step("ExitPanelPopup.ClickOnYesButton");
+        Host.Step("wait:1");
+        Host.Boot(dataPath);
+        Assert.Equal((cash + 500, gold + 50), (Data.Cash, Data.Gold));
+    }
+
+    [Fact]
     public void RentedGunDayLendsTheAkmForAnHourAndItsPopupEquipsIt()
     {
         BootOnGiftDay(1);
@@ -138,6 +151,7 @@ public class MainMenuTests : Fresh
     {
         Host.Boot(dataPath);
         Menu.GiftGuns("Saiga", 0.02f);
+        Menu.EquipGunChange("Saiga");
         Engine.Frame();
         Assert.True(Data.Unlockgun.Contains("Saiga"));
         Assert.True(Data.RentgunsList.Contains("Saiga"));
@@ -146,6 +160,7 @@ public class MainMenuTests : Fresh
         Engine.Frame();
         Assert.False(Data.Unlockgun.Contains("Saiga"));
         Assert.False(Data.RentgunsList.Contains("Saiga"));
+        Assert.Equal(("P26", "GunImage/P26"), (Menu.primaryGunName.text, Menu.PrimaryGun.sprite.name));
     }
 
     [Fact]
@@ -170,6 +185,7 @@ public class MainMenuTests : Fresh
         Host.Boot(dataPath);
         Menu.EquipGunChange("Special357Magnum");
         Menu.EquipGunChange("AKM");
+        Menu.EquipGunChange("NoSuchGun");
         Assert.Equal("GunImage/AKM", Menu.PrimaryGun.sprite.name);
         Assert.Equal("Special357Magnum", Menu.secondaryGunName.text);
 
@@ -225,6 +241,10 @@ public class MainMenuTests : Fresh
         Assert.True(Menu.isInLanMultiPlayer);
         Assert.False(Menu.gameObject.activeSelf);
         Assert.False(StartScreenUIManager.Instance.loadingPanel.gameObject.activeSelf);
+
+        Host.Step("MainMenuManager.BackButtonPressed");
+        Assert.False(UIManager.Instance.lan_CreateJoinPanel.gameObject.activeSelf);
+        Assert.True(Menu.mainMenuHeading.gameObject.activeSelf);
     }
 
     [Fact]
@@ -311,19 +331,21 @@ public class MainMenuTests : Fresh
     public void GunTrialShowsTheMatchControlsAndReturnsToGunSelect()
     {
         Host.Boot(dataPath);
-        Menu.gunSelectPanel.gameObject.SetActive(true);
-        TakeTrial.Instance.trialSceneLoaded(true);
+        Host.Step("GunSelectScript.SetActive:true");
+        Host.Step("TakeTrial.OnTakeTrialButtonClicked");
+        Assert.Equal("GunTrial", SceneManager.GetActiveScene().name);
+        Assert.Single(UnityEngine.Object.FindObjectsOfType<PlayerManager>());
         Assert.True(Menu.inGamePlayui.gameObject.activeSelf);
         Assert.False(Menu.gunSelectPanel.gameObject.activeSelf);
 
-        StartScreenUIManager.Instance.loadingPanel.gameObject.SetActive(true);
-        TakeTrial.Instance.trialSceneLoaded(false);
+        Host.Step("TakeTrial.OnEndTrialButtonClicked");
+        Assert.Equal("Mainmenu", SceneManager.GetActiveScene().name);
+        Assert.Empty(UnityEngine.Object.FindObjectsOfType<PlayerManager>());
         Assert.False(Menu.inGamePlayui.gameObject.activeSelf);
         Assert.True(Menu.gunSelectPanel.gameObject.activeSelf);
         Assert.Equal("BG/GunSelectBG", Menu.background.sprite.name);
-        Engine.Run(0.4f);
         Assert.True(StartScreenUIManager.Instance.loadingPanel.gameObject.activeSelf);
-        Engine.Run(1f);
+        Engine.Run(1.5f);
         Assert.False(StartScreenUIManager.Instance.loadingPanel.gameObject.activeSelf);
     }
 

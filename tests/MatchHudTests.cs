@@ -45,10 +45,10 @@ public class MatchHudTests : Fresh
             data.playerProfile.playerName = "ada lovelace";
             data.Cash = 120;
         });
-        var bob = new GameObject("Bob").AddComponent<PlayerManager>();
-        bob.playerId.PlayerName = "Bob Smith";
+        PhotonPlayer smith = PhotonServer.Join(PhotonNetwork.room.Name, "Bob Smith");
+        Engine.Frame();
+        PlayerManager bob = MatchGameManager.Instance.playerList[smith.ID];
         bob.playerMissionProgress.NoOfKills = 4;
-        MatchGameManager.Instance.playerList[2] = bob;
 
         InGameRespawn respawn = menu.inGameRespawn;
         respawn.gameObject.SetActive(true);
@@ -69,17 +69,12 @@ public class MatchHudTests : Fresh
         Assert.Equal(225, respawn.levelSlider.maxValue);
         Assert.EndsWith("/1", respawn.levelShield.sprite.name);
         Assert.Equal(new[] { "x 5", "x 3", "x 2" }, respawn.explosiveValuesText.Select(t => t.text));
-        Assert.False(respawn.chatButton.gameObject.activeSelf);
-    }
+        Assert.True(respawn.chatButton.gameObject.activeSelf);
 
-    [Fact]
-    public void RespawnChatButtonShowsWithAnotherPlayerInTheRoom()
-    {
-        MainMenuManager menu = StartMatch();
-        PhotonServer.Join(PhotonNetwork.room.Name, "Bob");
-        Engine.Run(0.1f);
-
-        Assert.True(ShowRespawn(menu).chatButton.gameObject.activeSelf);
+        PhotonServer.Leave(smith);
+        Engine.Frame();
+        Assert.False(bob);
+        Assert.Equal(new[] { PhotonNetwork.player.ID }, MatchGameManager.Instance.playerList.Keys);
     }
 
     [Theory]
@@ -274,9 +269,11 @@ public class MatchHudTests : Fresh
     public void WeaponHudShowsTheGunInHandAndSwitchesThroughTheWeaponSet()
     {
         MainMenuManager menu = StartMatch();
-        menu.EnableMainUiObjects(false);
         GunStatusShower gun = menu.inGamePlayui.gunStatus;
         PlayerManager local = MatchGameManager.Instance.LocalPlayer;
+        Assert.False(menu.mainMenuHeading.gameObject.activeSelf);
+        Assert.Equal("MaskGun/P26", gun.currentGunImage.sprite.name);
+        Assert.Contains("inGamePlayui/gunStatus/currentGunAmmoText: 30/90", Host.Screen("match"));
 
         gun.GunStatusClicked();
         Assert.Equal("Glock19", local.weaponManager.currentWeapon.name);
@@ -285,6 +282,7 @@ public class MatchHudTests : Fresh
 
         gun.SwitchWeaponAbilityChanged(false);
         gun.GunStatusClicked();
+        gun.ChangeGunOption("AKM", WeaponCategory.Primary);
         Assert.Equal("Glock19", local.weaponManager.currentWeapon.name);
         gun.ChangeGunOption("P26", WeaponCategory.Primary);
         Assert.Equal("P26", local.weaponManager.currentWeapon.name);
@@ -437,14 +435,10 @@ public class MatchHudTests : Fresh
     public void OtherPlayersRemoterKeepsOnlyDeathRespawnAndRoundHandlers()
     {
         StartMatch();
-        var other = new GameObject("Bob");
-        var bob = other.AddComponent<PlayerManager>();
-        other.AddComponent<WeaponCommonProperties>();
-        var bomb = other.AddComponent<RemoterEventRegister>();
-        bomb.player = bob;
-        bomb.isFPS = true;
-        bomb.remoter = other.AddComponent<remoter>();
-        Engine.Frame();
+        PhotonPlayer other = PhotonServer.Join(PhotonNetwork.room.Name, "Bob");
+        Engine.Run(0.1f);
+        PlayerManager bob = MatchGameManager.Instance.playerList[other.ID];
+        RemoterEventRegister bomb = bob.GetComponentInChildren<RemoterEventRegister>();
 
         Assert.NotNull(bob.playerDied);
         Assert.Null(bomb.remoter.remoterPlaced);

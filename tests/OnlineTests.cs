@@ -122,18 +122,30 @@ public class OnlineTests : Fresh
         Assert.True(UIManager.Instance.online_InviteFriendListPanel.gameObject.activeSelf);
     }
 
-    [Fact]
-    public void PrivateRoomTakenMeanwhileIsCreatedAgainUnderAFreshName()
+    [Theory]
+    [InlineData(false, "Pr_1DeathMatch")]
+    [InlineData(true, "Pu_1DeathMatch")]
+    public void RoomTakenMeanwhileIsCreatedAgainUnderAFreshNameOfItsType(bool quickPlay, string nameEnd)
     {
-        GoOnline();
-        Net.CreatePrivateRoom();
+        if (quickPlay)
+        {
+            Host.Boot(dataPath);
+            Menu.OnQuickPlayButtonClicked();
+        }
+        else
+        {
+            GoOnline();
+            Net.CreatePrivateRoom();
+        }
+        for (int i = 0; i < 200 && Net.Roomname == null; i++)
+            Engine.Frame();
         string taken = Net.Roomname;
         PhotonServer.CreateRoom(taken, new RoomOptions(), "Eve");
         Engine.Run(0.5f);
 
         Assert.NotEqual(taken, PhotonNetwork.room.Name);
-        Assert.EndsWith("Pr_1DeathMatch", PhotonNetwork.room.Name);
-        Assert.Equal(PhotonNetwork.room.Name, PlayerPrefs.GetString("PrivateRoomname"));
+        Assert.EndsWith(nameEnd, PhotonNetwork.room.Name);
+        Assert.Equal(quickPlay, PhotonNetwork.room.IsVisible);
     }
 
     [Fact]

@@ -243,6 +243,21 @@ public static class PhotonNetwork
     }
 
     /// <summary>
+    /// Makes the local player's networked copy of the Resources prefab, with its data; the other players
+    /// of the room get theirs from the same prefab and data (see <see cref="PhotonServer"/>). Out of a
+    /// room nothing is made.
+    /// </summary>
+    public static GameObject Instantiate(string prefabName, Vector3 position, Quaternion rotation, byte group, object[] data)
+    {
+        if (!inRoom)
+        {
+            Debug.LogError("Failed to Instantiate prefab: " + prefabName + ". Client should be in a room.");
+            return null;
+        }
+        return PhotonServer.InstantiatePlayers(prefabName, data, position);
+    }
+
+    /// <summary>
     /// Sends an event to the other players of the room (or options.TargetActors); recorded in <see cref="PhotonServer.SentEvents"/>.
     /// </summary>
     public static bool RaiseEvent(byte eventCode, object eventContent, bool sendReliable, RaiseEventOptions options)

@@ -37,6 +37,10 @@ public static class PhotonServer
 
     static List<Action> _pending = new List<Action>();
 
+    /// <summary>The prefab and data the local client instantiated in its room, or null.</summary>
+    static string _prefabName;
+    static object[] _data;
+
     static PhotonServer()
     {
         Engine.Tick += Tick;
@@ -107,6 +111,43 @@ public static class PhotonServer
         }
     }
 
+    /// <summary>
+    /// The local client instantiated its player: every other player of the room, and each who joins
+    /// later, gets its copy from the same prefab and data, owned by that player, as its own client
+    /// would make it. Returns the local player's copy.
+    /// </summary>
+    internal static GameObject InstantiatePlayers(string prefabName, object[] data, Vector3 position)
+    {
+        _prefabName = prefabName;
+        _data = data;
+        foreach (PhotonPlayer other in PhotonNetwork.room.players.Where(p => !p.IsLocal).ToList())
+        {
+            Spawn(other, Vector3.zero);
+        }
+        return Spawn(PhotonNetwork.player, position);
+    }
+
+    /// <summary>
+    /// Copies the prefab with the owner and data on its view, then calls OnPhotonInstantiate on the
+    /// copy's behaviours.
+    /// </summary>
+    static GameObject Spawn(PhotonPlayer owner, Vector3 position)
+    {
+        PhotonView view = Resources.Load<GameObject>(_prefabName).GetComponent<PhotonView>();
+        view.owner = owner;
+        view.instantiationData = _data;
+        GameObject copy = UnityEngine.Object.Instantiate(view.gameObject);
+        view.owner = null;
+        view.instantiationData = null;
+        copy.transform.position = position;
+        PhotonMessageInfo info = new PhotonMessageInfo { sender = owner, photonView = copy.GetComponent<PhotonView>() };
+        foreach (UnityEngine.MonoBehaviour behaviour in copy.GetComponents<UnityEngine.MonoBehaviour>())
+        {
+            Engine.Send(behaviour, "OnPhotonInstantiate", info);
+        }
+        return copy;
+    }
+
     internal static Room Find(string roomName)
     {
         return Rooms.Find(r => r.Name == roomName);
@@ -136,15 +177,30 @@ public static class PhotonServer
         if (!player.IsLocal && PhotonNetwork.room == room)
         {
             Later(() => Notify("OnPhotonPlayerConnected", player));
+            if (_prefabName != null)
+            {
+                Later(() => Spawn(player, Vector3.zero));
+            }
         }
         return player;
     }
 
+    /// <summary>
+    /// The player leaves its room and its copies go; the local player's leaving takes every copy.
+    /// </summary>
     internal static void Exit(PhotonPlayer player)
     {
         Room room = player.room;
         room.players.Remove(player);
         player.room = null;
+        foreach (PhotonView copy in Engine.FindAll<PhotonView>(true).Where(v => v.owner != null && (player.IsLocal || v.owner == player)))
+        {
+            UnityEngine.Object.Destroy(copy.gameObject);
+        }
+        if (player.IsLocal)
+        {
+            _prefabName = null;
+        }
         Engine.Record("Photon: " + player.NickName + " left room " + room.Name);
         if (room.PlayerCount == 0)
         {
@@ -231,6 +287,7 @@ public static class PhotonServer
         SentEvents.Clear();
         SentRpcs.Clear();
         _pending.Clear();
+        _prefabName = null;
         PhotonView.ResetIds();
         PhotonNetwork.ResetClient();
     }

@@ -1,4 +1,4 @@
-// Stand-in for Photon PUN classic's PhotonView and [PunRPC] (the Photon cloud cannot be reached here).
+// Stand-in for Photon PUN classic's PhotonView, PhotonMessageInfo and [PunRPC] (the Photon cloud cannot be reached here).
 using System;
 using System.Reflection;
 
@@ -8,6 +8,15 @@ using System.Reflection;
 [AttributeUsage(AttributeTargets.Method)]
 public class PunRPC : Attribute
 {
+}
+
+/// <summary>
+/// Who sent a network message, and the view it is about; OnPhotonInstantiate gets it.
+/// </summary>
+public struct PhotonMessageInfo
+{
+    public PhotonPlayer sender;
+    public PhotonView photonView;
 }
 
 /// <summary>
@@ -22,6 +31,9 @@ public class PhotonView : UnityEngine.MonoBehaviour
 
     /// <summary>The player whose object this is; null (or the local player) makes it the local player's.</summary>
     public PhotonPlayer owner;
+
+    /// <summary>The data its owner passed to PhotonNetwork.Instantiate.</summary>
+    public object[] instantiationData;
 
     public bool isMine
     {

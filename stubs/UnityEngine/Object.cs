@@ -83,8 +83,9 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Copies a GameObject hierarchy with its components' fields; references into the copied
-        /// hierarchy point at the copies. Other objects are cloned as they are.
+        /// Copies a GameObject hierarchy with its components' fields, [Serializable] classes of
+        /// the game as new instances; references into the copied hierarchy point at the copies.
+        /// Other objects are cloned as they are.
         /// </summary>
         public static T Instantiate<T>(T original, Transform parent) where T : Object
         {
@@ -127,7 +128,7 @@ namespace UnityEngine
             if (!copiedFields.TryGetValue(type, out FieldInfo[] fields))
             {
                 var list = new List<FieldInfo>();
-                for (Type t = type; t != typeof(Object); t = t.BaseType)
+                for (Type t = type; t != typeof(Object) && t != null; t = t.BaseType)
                 {
                     list.AddRange(t.GetFields(BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
                         .Where(f => !f.IsDefined(typeof(NonSerializedAttribute)) && !typeof(Delegate).IsAssignableFrom(f.FieldType)));
@@ -160,6 +161,15 @@ namespace UnityEngine
                     result.Add(Remap(item, map));
                 }
                 return result;
+            }
+            if (value != null && value.GetType().Assembly != typeof(object).Assembly && value.GetType().IsDefined(typeof(SerializableAttribute), false))
+            {
+                object copy = Activator.CreateInstance(value.GetType(), true);
+                foreach (FieldInfo field in CopiedFields(value.GetType()))
+                {
+                    field.SetValue(copy, Remap(field.GetValue(value), map));
+                }
+                return copy;
             }
             return value;
         }

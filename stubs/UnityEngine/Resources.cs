@@ -8,7 +8,8 @@ namespace UnityEngine
 {
     /// <summary>
     /// Sprites and textures load as blank placeholders named after their path (one per path);
-    /// a ScriptableObject type loads as a new empty instance; anything else is missing (null).
+    /// a ScriptableObject type loads as a new empty instance; a prefab the host added loads as
+    /// itself; anything else is missing (null).
     /// </summary>
     public static partial class Resources
     {
@@ -23,17 +24,23 @@ namespace UnityEngine
                 created.name = path;
                 return (T)(Object)created;
             }
+            string key = type.Name + ":" + path;
             if (type != typeof(Sprite) && type != typeof(Texture) && type != typeof(Texture2D))
             {
-                return null;
+                return loaded.TryGetValue(key, out Object added) ? (T)added : null;
             }
-            string key = type.Name + ":" + path;
             if (!loaded.TryGetValue(key, out Object asset))
             {
                 loaded[key] = asset = type == typeof(Sprite) ? new Sprite() : new Texture2D();
                 asset.name = path;
             }
             return (T)asset;
+        }
+
+        /// <summary>Stand-in only: the host puts a prefab of its scene data at that path.</summary>
+        public static void Add(string path, Object asset)
+        {
+            loaded[asset.GetType().Name + ":" + path] = asset;
         }
 
         /// <summary>Nothing tells which placeholders are still referenced, so all stay loaded.</summary>

@@ -1,4 +1,4 @@
-// Stand-in for Unity's value types and math helpers: Vector3, Color, Bounds and Mathf (the engine
+// Stand-in for Unity's value types and math helpers: Vector3, Quaternion, Color, Bounds and Mathf (the engine
 // cannot run here).
 using System;
 
@@ -33,6 +33,12 @@ namespace UnityEngine
         public override bool Equals(object other) => other is Vector3 v && x == v.x && y == v.y && z == v.z;
         public override int GetHashCode() => HashCode.Combine(x, y, z);
         public override string ToString() => "(" + x.ToString("F1") + ", " + y.ToString("F1") + ", " + z.ToString("F1") + ")";
+    }
+
+    /// <summary>A rotation; only the identity is used.</summary>
+    public partial struct Quaternion
+    {
+        public static Quaternion identity => default;
     }
 
     public partial struct Color

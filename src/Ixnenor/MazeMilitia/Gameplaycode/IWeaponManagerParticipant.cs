@@ -5,5 +5,6 @@ namespace Ixnenor.MazeMilitia.Gameplaycode
     /// </summary>
     public interface IWeaponManagerParticipant
     {
+        WeaponManagerMediator Mediator { get; set; }
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using torrelio.ui.mazemilitia;
 using UnityEngine;
 
 namespace Ixnenor.MazeMilitia.Gameplaycode
@@ -15,6 +16,39 @@ namespace Ixnenor.MazeMilitia.Gameplaycode
 
         public Action playerDied;
         public Action playerRespawned;
+
+        /// <summary>
+        /// The player's parts hand the weapon actions relayed from its owner to this player.
+        /// </summary>
+        void Awake()
+        {
+            foreach (IWeaponManagerParticipant participant in GetComponents<IWeaponManagerParticipant>())
+            {
+                participant.Mediator = new WeaponManagerMediator(this);
+            }
+        }
+
+        /// <summary>
+        /// Photon made this player for its owner: it carries the guns named in the instantiation
+        /// data, the first in hand (shown on the HUD for the local player), and the match lists it
+        /// under the owner's id.
+        /// </summary>
+        void OnPhotonInstantiate(PhotonMessageInfo info)
+        {
+            playerId.PlayerName = info.sender.NickName;
+            playerId.isLocal = info.sender.IsLocal;
+            foreach (object gun in info.photonView.instantiationData)
+            {
+                weaponManager.weaponSet.Add(transform.Find((string)gun).GetComponent<WeaponCommonProperties>());
+            }
+            weaponManager.currentWeapon = weaponManager.weaponSet[0];
+            GameManager.Instance.playerList[info.sender.ID] = this;
+            if (playerId.isLocal)
+            {
+                GameManager.Instance.LocalPlayer = this;
+                MainMenuManager.Instance.inGamePlayui.gunStatus.SetGunImages(weaponManager.currentWeapon.name, null);
+            }
+        }
 
         public void SwitchOnAutoShoot(bool on)
         {

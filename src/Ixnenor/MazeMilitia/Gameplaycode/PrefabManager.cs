@@ -10,6 +10,11 @@ namespace Ixnenor.MazeMilitia.Gameplaycode
     {
         public static PrefabManager Instance;
 
+        /// <summary>
+        /// Resources path of the player prefab.
+        /// </summary>
+        public const string PlayerPrefabName = "Player";
+
         public bool playerPrefabLoaded;
 
         GameObject _playerPrefab;
@@ -31,7 +36,7 @@ namespace Ixnenor.MazeMilitia.Gameplaycode
         {
             yield return null;
             // Kept referenced so unloading unused assets does not free it.
-            _playerPrefab = Resources.Load<GameObject>("Player");
+            _playerPrefab = Resources.Load<GameObject>(PlayerPrefabName);
             playerPrefabLoaded = true;
         }
     }

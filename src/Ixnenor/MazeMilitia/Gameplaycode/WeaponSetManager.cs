@@ -34,10 +34,17 @@ namespace Ixnenor.MazeMilitia.Gameplaycode
             WeaponChangeRequest(weaponName);
         }
 
+        /// <summary>
+        /// A weapon the set does not hold changes nothing.
+        /// </summary>
         public void WeaponChangeRequest(string weaponName)
         {
             List<WeaponCommonProperties> weaponSet = GameManager.Instance.LocalPlayer.weaponManager.weaponSet;
-            TakeInHand(weaponSet.Find(weapon => weapon.name == weaponName));
+            WeaponCommonProperties weapon = weaponSet.Find(carried => carried.name == weaponName);
+            if (weapon != null)
+            {
+                TakeInHand(weapon);
+            }
         }
 
         /// <summary>

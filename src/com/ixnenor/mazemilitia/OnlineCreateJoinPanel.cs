@@ -19,10 +19,11 @@ namespace com.ixnenor.mazemilitia
         }
 
         /// <summary>
-        /// Quick play: joins a random room of the chosen mode, or creates one.
+        /// Quick play: joins a random room of the chosen mode, or creates a public one.
         /// </summary>
         public void OnQuickPlayButtonClicked()
         {
+            GameManager.Instance.roomtype = RoomType.Public;
             NetworkManager.Instance.QuickPlay();
         }
     }

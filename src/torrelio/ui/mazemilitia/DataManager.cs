@@ -186,6 +186,11 @@ public class DataManager : MonoBehaviour
         DeregisterMethods();
     }
 
+    void OnApplicationQuit()
+    {
+        SaveGameData(true);
+    }
+
     void RegisterMethods()
     {
         AWSManager.Instance.newUserLoggedIn += NewUserLoggedIn;

@@ -24,5 +24,13 @@ namespace torrelio.ui.mazemilitia
         {
             Instance = this;
         }
+
+        /// <summary>
+        /// Entering the match hides the menu and shows the match UI.
+        /// </summary>
+        void Start()
+        {
+            MainMenuManager.Instance.EnableMainUiObjects(false);
+        }
     }
 }

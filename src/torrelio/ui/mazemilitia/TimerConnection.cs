@@ -55,7 +55,7 @@ namespace torrelio.ui.mazemilitia
 
         /// <summary>
         /// Takes the gun out of the unlocked and rented lists, puts the default guns back where it
-        /// was equipped, forgets its expiry and saves.
+        /// was equipped, forgets its expiry, saves and shows the equipped guns on the menu.
         /// </summary>
         void LockItem(string item)
         {
@@ -72,6 +72,10 @@ namespace torrelio.ui.mazemilitia
                 gamedata.preEquipedSecondaryGunName = "Glock19";
             PlayerPrefs.DeleteKey(rentExpiryKey + item);
             DataManager.Instance.SaveGameData();
+            if (MainMenuManager.Instance)
+            {
+                MainMenuManager.Instance.SetDefualtValues();
+            }
         }
     }
 }

@@ -55,9 +55,13 @@ namespace torrelio.ui.mazemilitia
             return weaponUpgradeDataList.Find(data => data.name == weaponName);
         }
 
+        /// <summary>
+        /// An unknown weapon is neither Primary nor Secondary, so equipping it changes no slot.
+        /// </summary>
         public WeaponCategory GetCategoryOfWeapon(string weaponName)
         {
-            return GetWeaponUpgradeDataOf(weaponName).weaponCategory;
+            WeaponUpgradeData data = GetWeaponUpgradeDataOf(weaponName);
+            return data == null ? WeaponCategory.Explosive : data.weaponCategory;
         }
     }
 }

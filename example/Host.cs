@@ -450,14 +450,12 @@ public static class Host
         {
             Make(type, managers, type.Name);
         }
-        managers.GetComponentInChildren<SaveData>().ePassword = "mazemilitia-save";
+        managers.GetComponentInChildren<SaveData>().ePassword = "host-save-password";
         managers.GetComponentInChildren<Server>().serverURL = WebBackend.Start();
         FireBaseWebHouk webHook = managers.GetComponentInChildren<FireBaseWebHouk>();
         webHook.serverKey = "host-server-key";
         webHook.senderId = "host-sender-id";
         SendToDB sendToDB = managers.GetComponentInChildren<SendToDB>();
-        sendToDB.UserDataURL = "userdata.php";
-        sendToDB.PlayRequestURL = "playrequest.php";
         sendToDB.DeleteRequestURL = "delete.php";
         sendToDB.UserStatusRequestURL = "userstatusrequest.php";
         sendToDB.UserStatusResponseURL = "userstatusresponse.php";
@@ -500,7 +498,7 @@ public static class Host
 
         MainMenuManager menu = BuildMenu(root);
         StartGameUI startGameUI = Add<StartGameUI>(root);
-        startGameUI.noInternetPopup.gameObject.AddComponent<UpdateCheckerPopUp>().playStoreURL = "market://details?id=com.ixnenor.mazemilitia";
+        startGameUI.noInternetPopup.gameObject.AddComponent<UpdateCheckerPopUp>().playStoreURL = "market://details?id=host.store.id";
         Deactivate(startGameUI.noInternetPopup, Add<DisconnectPanel>(root), Add<InstructionPanel>(root), Add<InAppPopup>(root));
         Add<UIBorderSpriteLoad>(root);
 
@@ -621,7 +619,7 @@ public static class Host
     {
         GameObject playerObject = NewObject(PrefabManager.PlayerPrefabName, prefabs);
         playerObject.AddComponent<PhotonView>();
-        Attach(playerObject, typeof(PlayerManager));
+        playerObject.AddComponent<PlayerManager>();
         playerObject.AddComponent<WeaponManagerPhoton>();
         foreach (string gun in Guns(WeaponCategory.Primary).Concat(Guns(WeaponCategory.Secondary)).Concat(new[] { "FragGrenade", "RemoteC4" }))
         {

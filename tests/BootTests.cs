@@ -1,4 +1,5 @@
 using System.Text.RegularExpressions;
+using torrelio.ui.mazemilitia;
 using Xunit;
 
 public class BootTests : Fresh
@@ -12,6 +13,9 @@ public class BootTests : Fresh
         Assert.True(name.Success, menu);
         Assert.Contains("primaryGunName: P26", menu);
         Assert.Contains("secondaryGunName: Glock19", menu);
+        GameData data = DataManager.Instance.Gamedata;
+        Assert.Equal(new[] { "P26", "IWIX95", "Glock19" }, data.Unlockgun.customList);
+        Assert.Equal(new[] { "MilitiaPrivate", "StandardOutfit" }, data.Unlockplayer.customList);
 
         Host.Boot(dataPath);
         Assert.Contains("playerNameText: " + name.Groups[1].Value, Host.Screen("menu"));

@@ -1,7 +1,6 @@
 using System.Linq;
 using com.ixnenor.mazemilitia;
 using Ixnenor.MazeMilitia.Gameplaycode;
-using node;
 using Prototype.NetworkLobby;
 using torrelio.ui.mazemilitia;
 using UnityEngine;

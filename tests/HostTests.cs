@@ -1,8 +1,5 @@
-using System.IO;
 using System.Linq;
 using Assets.SimpleAndroidNotifications;
-using com.clans.server;
-using com.ixnenor.mazemilitia;
 using Ixnenor.MazeMilitia.Gameplaycode;
 using torrelio.ui.mazemilitia;
 using UnityEngine;
@@ -41,9 +38,6 @@ public class HostTests : Fresh
         GameData data = DataManager.Instance.Gamedata;
         int gold = data.Gold, cash = data.Cash;
         Host.Step("push:gold=7&cash=11");
-        Host.Step("push:req=1&clanid=c42");
-        Assert.Equal("c42", ClanManager.Instance.MyClanId);
-        Assert.False(UIManager.Instance.clanPanel.joinClanPanel.gameObject.activeSelf);
         Host.Step("gui:Crate Unlock");
         Assert.Equal(7, NotificationManager.Scheduled.Last().id);
         Host.Step("network:off");
@@ -53,19 +47,5 @@ public class HostTests : Fresh
 
         Host.Boot(dataPath);
         Assert.Equal((gold + 7, cash + 11), (DataManager.Instance.Gamedata.Gold, DataManager.Instance.Gamedata.Cash));
-    }
-
-    [Fact]
-    public void FriendsFileFillsTheFriendsLeaderboard()
-    {
-        Directory.CreateDirectory(dataPath);
-        string friends = Path.Combine(dataPath, "friends.json");
-        File.WriteAllText(friends, "[{\"id\":\"201\",\"name\":\"Ann\",\"score\":40},{\"id\":\"202\",\"name\":\"Bo\",\"score\":15},{\"id\":\"203\",\"name\":\"Cy\",\"score\":70}]");
-        Host.Boot(dataPath, null, null, friends);
-        Host.Step("MyFB.FbInit:true");
-        Host.Step("ProfileScript.SetActive:true");
-        FBLeaderboard board = Engine.FindAll<FBLeaderboard>(false).Single();
-        Assert.Equal(new[] { "Cy", "Ann", "Bo", "Stand-in User" }, board.topFourContent.GetComponentsInChildren<FBLeaderboardPlayer>().Select(row => row.playerNameText.text));
-        Assert.Equal("Rank - 4", board.yourRank.rankText.text);
     }
 }

@@ -329,7 +329,7 @@ public class OnlineTests : Fresh
         Host.Step("MainMenuManager.OnMultiplayerButtonPressed");
         Assert.Contains("Photon: find friends 200", Host.Screen("lobby"));
 
-        FB.LogOut();
+        typeof(AccessToken).GetProperty("CurrentAccessToken").SetValue(null, null);
         Net.SendFriendsStatusRequestToPhoton();
         Engine.Frame();
         Assert.DoesNotContain("find friends", Host.Screen("signed out"));

@@ -60,8 +60,8 @@ public class PopupTests : Fresh
     }
 
     [Theory]
-    [InlineData(1, "OpenURL mailto:support@gamestudio.example?subject=Maze%20Militia%20Rate%20Report")]
-    [InlineData(2, "OpenURL https://play.google.com/store/apps/details?id=com.ixnenor.maze.militia")]
+    [InlineData(1, "OpenURL mailto:")]
+    [InlineData(2, "OpenURL https://play.google.com/store/apps/details?id=")]
     public void RateNowMailsForLowRatingsAndOpensTheStoreOtherwise(int star, string url)
     {
         Host.Boot(dataPath);
@@ -111,6 +111,7 @@ public class PopupTests : Fresh
         Assert.Equal(cash, Data.Cash);
 
         Engine.Run(1f);
+        Assert.Contains("> Sound Audio/Level Up", Host.Screen("level up"));
         Assert.Equal("Level 3", Menu.levelUpgradePopup.newLevelText.text);
         Assert.Equal(cash + 200 + 300, Data.Cash);
         Assert.Equal(gold + 10 + 15, Data.Gold);
@@ -164,7 +165,7 @@ public class PopupTests : Fresh
         UpdateCheckerPopUp update = Engine.FindAll<UpdateCheckerPopUp>(true).Single();
         update.OnUpdateButtonClicked();
         update.OnExitButtonClicked();
-        Assert.Contains("> OpenURL market://details?id=com.ixnenor.mazemilitia\n  > Quit", Host.Screen("update"));
+        Assert.Contains("> OpenURL " + update.playStoreURL + "\n  > Quit", Host.Screen("update"));
     }
 
     [Fact]

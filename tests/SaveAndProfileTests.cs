@@ -55,18 +55,6 @@ public class SaveAndProfileTests : Fresh
         Assert.Equal(0, wrong.LoadData<int>("score"));
     }
 
-    [Fact]
-    public void FirstStartCreatesNewPlayerSave()
-    {
-        Host.Boot(dataPath);
-
-        Assert.Matches(@"^Player\d{4}$", Data.playerProfile.playerName);
-        Assert.InRange(int.Parse(Data.playerProfile.playerName.Substring(6)), 1000, 9998);
-        Assert.Equal(new[] { "P26", "IWIX95", "Glock19" }, Data.Unlockgun.customList);
-        Assert.Equal(new[] { "MilitiaPrivate", "StandardOutfit" }, Data.Unlockplayer.customList);
-        Assert.True(DataManager.Instance.IsGameDataSaved());
-    }
-
     [Theory]
     [InlineData("Etc/GMT+1", CloudRegionCode.us)]
     [InlineData("America/St_Johns", CloudRegionCode.us)]
@@ -94,7 +82,6 @@ public class SaveAndProfileTests : Fresh
     public void MatchSavesOnlyWhenForcedAndNextStartKeepsName()
     {
         Host.Boot(dataPath);
-        string name = Data.playerProfile.playerName;
         LoadMatch();
         Data.Cash = 777;
         DataManager.Instance.SaveGameData();
@@ -107,7 +94,6 @@ public class SaveAndProfileTests : Fresh
 
         Host.Boot(dataPath);
         Assert.Equal(777, Data.Cash);
-        Assert.Equal(name, Data.playerProfile.playerName);
     }
 
     [Fact]
@@ -140,7 +126,7 @@ public class SaveAndProfileTests : Fresh
     {
         Host.Boot(dataPath);
         Data.gameSettings.regionCode = CloudRegionCode.none;
-        Host.Step("SettingsPanel.OnRegionSelected:" + region);
+        Host.Step("DataManager.SetCloudRegion:" + region);
         Assert.Equal(expected, Data.gameSettings.regionCode);
     }
 

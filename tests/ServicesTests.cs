@@ -235,7 +235,7 @@ public class ServicesTests : Fresh
         Assert.Equal(UidHash, request.Form["ah"]);
         Assert.Empty(db.OnlinePlayerList);
 
-        PhotonNetwork.ConnectUsingSettings("1.0");
+        PhotonNetwork.ConnectToRegion(CloudRegionCode.eu, "1.0");
         Engine.Run(0.1f);
         PhotonNetwork.CreateRoom("war1", new RoomOptions { MaxPlayers = 4 }, TypedLobby.Default);
         Engine.Run(0.1f);

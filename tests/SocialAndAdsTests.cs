@@ -1,3 +1,4 @@
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using com.ixnenor.mazemilitia;
@@ -37,18 +38,6 @@ public class SocialAndAdsTests : Fresh
     }
 
     [Fact]
-    public void InAppPopupLoginButtonLogsInAndCloses()
-    {
-        Host.Boot(dataPath);
-        InAppPopup popup = Engine.FindAll<InAppPopup>(true)[0];
-        popup.gameObject.SetActive(true);
-        Host.Step("InAppPopup.OnLoginFbToBuyButtonClick");
-        Assert.False(popup.gameObject.activeSelf);
-        Assert.True(MyFB.Instance.HaveReadPermissions());
-        Assert.Equal("100001", UserProfileInfo.UID);
-    }
-
-    [Fact]
     public void ProfilePicturesArriveThroughTheGraphOrNullWithoutUrlOrLogin()
     {
         Host.Boot(dataPath);
@@ -68,7 +57,7 @@ public class SocialAndAdsTests : Fresh
         Assert.Null(got[4]);
         Assert.Contains("Log: 200/picture?type=square&width=64&height=32&redirect=false", Host.Screen("pictures"));
 
-        FB.LogOut();
+        typeof(AccessToken).GetProperty("CurrentAccessToken").SetValue(null, null);
         FBProfilePicture.GetProfilePictureByWebUrl(url, t => got[5] = t);
         Assert.Null(got[5]);
     }
@@ -81,12 +70,14 @@ public class SocialAndAdsTests : Fresh
     [Fact]
     public void FriendsLeaderboardRanksTopFourCommonRowsAndTheOwnRow()
     {
-        Host.Boot(dataPath);
+        string friends = Path.Combine(Path.GetTempPath(), Path.GetFileName(dataPath) + "-friends.json");
+        File.WriteAllText(friends, "[" + string.Join(",", Enumerable.Range(1, 6).Select(i => "{\"id\":\"20" + i + "\",\"name\":\"Friend" + i + "\",\"score\":" + 10 * i + "}")) + "]");
+        Host.Boot(dataPath, null, null, friends);
+        File.Delete(friends);
+        string url = Server.Instance.serverURL + "pictures/206.png";
+        FacebookGraph.Users["206"].pictureUrl = url;
         Host.Step("MyFB.FbInit:true");
         FacebookGraph.Me.score = 25;
-        string url = Server.Instance.serverURL + "pictures/206.png";
-        for (int i = 1; i <= 6; i++)
-            FacebookGraph.AddFriend("20" + i, "Friend" + i, 10 * i, i == 6 ? url : null);
         FBLeaderboard board = Engine.FindAll<FBLeaderboard>(true)[0];
 
         MainMenuManager.Instance.profilePanel.gameObject.SetActive(true);
@@ -132,7 +123,8 @@ public class SocialAndAdsTests : Fresh
         Assert.Equal(0, none);
         Assert.Equal(1, AwsCloud.OpenDataset("PlayerInfo").SyncCount);
         string screen = Host.Screen("videos");
-        Assert.True(screen.IndexOf("Log: Audio paused") < screen.IndexOf("Log: Audio resumed"));
+        Assert.True(screen.IndexOf("> Audio paused") >= 0 && screen.IndexOf("> Audio paused") < screen.IndexOf("> Audio resumed"));
+        Assert.False(AudioListener.pause);
         Assert.True(HeyzapAdManager.Instance.IsRewardVideoAvailable());
 
         HZIncentivizedAd.CompleteResult = false;

@@ -59,11 +59,6 @@ namespace Facebook.Unity
             callback?.Invoke(new GraphResult(new Dictionary<string, object> { { "user_id", FacebookGraph.MeId } }, null));
         }
 
-        public static void LogOut()
-        {
-            AccessToken.CurrentAccessToken = null;
-        }
-
         public static void API(string query, HttpMethod method, FacebookDelegate<IGraphResult> callback = null, IDictionary<string, string> formData = null)
         {
             string error;

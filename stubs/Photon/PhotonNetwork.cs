@@ -79,11 +79,6 @@ public static class PhotonNetwork
         set { _player.NickName = value; }
     }
 
-    public static bool ConnectUsingSettings(string gameVersion)
-    {
-        return ConnectToRegion(CloudRegionCode.none, gameVersion);
-    }
-
     /// <summary>
     /// Connects on the next frame (OnConnectedToPhoton, then the lobby or OnConnectedToMaster), or fails with
     /// OnFailedToConnectToPhoton while <see cref="PhotonServer.Online"/> is false.

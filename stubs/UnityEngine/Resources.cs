@@ -7,7 +7,7 @@ using System.Linq;
 namespace UnityEngine
 {
     /// <summary>
-    /// Sprites and textures load as blank placeholders named after their path (one per path);
+    /// Sprites, textures and audio clips load as blank placeholders named after their path (one per path);
     /// a ScriptableObject type loads as a new empty instance; a prefab the host added loads as
     /// itself; anything else is missing (null).
     /// </summary>
@@ -25,13 +25,13 @@ namespace UnityEngine
                 return (T)(Object)created;
             }
             string key = type.Name + ":" + path;
-            if (type != typeof(Sprite) && type != typeof(Texture) && type != typeof(Texture2D))
+            if (type != typeof(Sprite) && type != typeof(Texture) && type != typeof(Texture2D) && type != typeof(AudioClip))
             {
                 return loaded.TryGetValue(key, out Object added) ? (T)added : null;
             }
             if (!loaded.TryGetValue(key, out Object asset))
             {
-                loaded[key] = asset = type == typeof(Sprite) ? new Sprite() : new Texture2D();
+                loaded[key] = asset = type == typeof(Sprite) ? new Sprite() : type == typeof(AudioClip) ? new AudioClip() : (Object)new Texture2D();
                 asset.name = path;
             }
             return (T)asset;

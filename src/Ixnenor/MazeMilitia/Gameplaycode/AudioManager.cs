@@ -4,13 +4,14 @@ using UnityEngine;
 namespace Ixnenor.MazeMilitia.Gameplaycode
 {
     /// <summary>
-    /// Plays the game's sound effects by clip name and pauses all audio while an ad plays.
+    /// Plays the game's sound effects by clip name (clips under the Resources folder "Audio") and
+    /// pauses all audio while an ad plays.
     /// </summary>
     public class AudioManager : MonoBehaviour
     {
         public static AudioManager Instance;
 
-        bool _isPaused;
+        public AudioSource sfxSource;
 
         void Awake()
         {
@@ -25,10 +26,7 @@ namespace Ixnenor.MazeMilitia.Gameplaycode
         {
             this.InvokeAction(() =>
             {
-                if (!_isPaused)
-                {
-                    DebugHelper.Log("Playing SFX : " + clipName);
-                }
+                sfxSource.PlayOneShot(Resources.Load<AudioClip>("Audio/" + clipName));
                 if (onComplete != null)
                 {
                     onComplete();
@@ -38,8 +36,7 @@ namespace Ixnenor.MazeMilitia.Gameplaycode
 
         public void PauseAllAudio(bool pause)
         {
-            _isPaused = pause;
-            DebugHelper.Log(pause ? "Audio paused" : "Audio resumed");
+            AudioListener.pause = pause;
         }
     }
 }

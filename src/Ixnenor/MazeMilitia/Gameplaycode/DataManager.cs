@@ -1,3 +1,4 @@
+using System;
 using Newtonsoft.Json;
 using UnityEngine;
 
@@ -25,5 +26,29 @@ namespace Ixnenor.MazeMilitia.Gameplaycode
         {
             this.gameStartData = JsonConvert.DeserializeObject<GameStartData>(gameStartData);
         }
+    }
+
+    /// <summary>
+    /// Maze and round time (in minutes) of the match.
+    /// </summary>
+    [Serializable]
+    public class GameStartData
+    {
+        public string MazeName;
+        public int RoundTime = 5;
+
+        public string SerializeGameStartData()
+        {
+            return JsonConvert.SerializeObject(this);
+        }
+    }
+
+    /// <summary>
+    /// What a LAN host broadcasts about its game.
+    /// </summary>
+    [Serializable]
+    public class BroadcastData
+    {
+        public string mazeName;
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using torrelio.ui.mazemilitia;
 using UnityEngine;
 
@@ -59,5 +60,44 @@ namespace Ixnenor.MazeMilitia.Gameplaycode
         {
             return playerId.IsLocalPlayer();
         }
+    }
+
+    [Serializable]
+    public class PlayerId
+    {
+        public string PlayerName;
+        public bool isLocal;
+
+        public bool IsLocalPlayer()
+        {
+            return isLocal;
+        }
+    }
+
+    /// <summary>
+    /// The player's input; remoterFire is raised by the detonate button.
+    /// </summary>
+    [Serializable]
+    public class InputTrigger
+    {
+        public bool autoShoot;
+        public Action remoterFire;
+    }
+
+    /// <summary>
+    /// The weapons the player carries and the one in hand.
+    /// </summary>
+    [Serializable]
+    public class PlayerWeaponManager
+    {
+        public WeaponCommonProperties currentWeapon;
+        public List<WeaponCommonProperties> weaponSet = new List<WeaponCommonProperties>();
+    }
+
+    [Serializable]
+    public class PlayerMissionProgress
+    {
+        public int NoOfDeaths;
+        public int NoOfKills;
     }
 }

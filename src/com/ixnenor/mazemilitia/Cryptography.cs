@@ -21,7 +21,7 @@ namespace com.ixnenor.mazemilitia
         /// </summary>
         public static string GenerateMD5(string input)
         {
-            byte[] hash = MD5.HashData(Encoding.UTF8.GetBytes(input));
+            byte[] hash = MD5.Create().ComputeHash(Encoding.UTF8.GetBytes(input));
             StringBuilder hex = new StringBuilder();
             for (int i = 0; i < hash.Length; i++)
             {

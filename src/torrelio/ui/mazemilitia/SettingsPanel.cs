@@ -3,7 +3,7 @@ using UnityEngine;
 namespace torrelio.ui.mazemilitia
 {
     /// <summary>
-    /// Settings panel of the heading; holds the server region choice.
+    /// Settings panel of the heading; names the server regions.
     /// </summary>
     public class SettingsPanel : MonoBehaviour
     {
@@ -21,15 +21,6 @@ namespace torrelio.ui.mazemilitia
                 default:
                     return code.ToString().ToUpper();
             }
-        }
-
-        /// <summary>
-        /// Region button: "EUROPE", "USA" or "ASIA".
-        /// </summary>
-        public void OnRegionSelected(string regionName)
-        {
-            DataManager.Instance.SetCloudRegion(regionName);
-            DataManager.Instance.SaveGameData();
         }
     }
 }

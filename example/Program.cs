@@ -19,5 +19,7 @@ internal static class Program
             Host.Step(step);
             Console.Write(Host.Screen(step));
         }
+        // The steps are done and the game's window closes: the engine sends OnApplicationQuit.
+        UnityEngine.Engine.Broadcast("OnApplicationQuit");
     }
 }

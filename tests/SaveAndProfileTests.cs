@@ -140,7 +140,9 @@ public class SaveAndProfileTests : Fresh
         Data.Unlockgun.Add("Saiga");
         Data.RentgunsList.Add("Saiga");
         Data.playerProfile.hasPropackPurchased = true;
+        Host.Step("XpandBonusTimer.ActiveXPBonus:30,true");
         Host.Step("MyFB.FbInit:true");
+        Engine.Frame();
 
         Assert.Equal(500, Data.Cash);
         Assert.False(Data.Unlockgun.Contains("FlamerThrower"));
@@ -148,6 +150,10 @@ public class SaveAndProfileTests : Fresh
         Assert.Empty(Data.RentgunsList.customList);
         Assert.Equal("Killer", Data.achievementData["Achievements"]);
         Assert.True(Data.playerProfile.hasPropackPurchased);
+        Assert.True(Data.playerProfile.hasXp150BoostActivated);
+        Data.LastXpandCashBonusTime = DateTime.UtcNow;
+        Engine.Frame();
+        Assert.False(Data.playerProfile.hasXp150BoostActivated);
         Data.Victories = 1;
         Assert.Equal("1", AwsCloud.OpenDataset("PlayerInfo").Get("win"));
         Assert.Contains("FirstVictory", Data.unlockedAchievementsName);

@@ -114,6 +114,7 @@ public class SocialAndAdsTests : Fresh
         int done = 0, none = 0, opened = 0, closed = 0;
         HeyzapAdManager.adOpened = () => opened++;
         HeyzapAdManager.adClosed = () => closed++;
+        Host.Step("MainMenuManager.EquipGunChange:IWIX95");
         for (int i = 1; i <= 5; i++)
         {
             HeyzapAdManager.Instance.ViewRewardBasedVideo(() => done++, () => none++);
@@ -122,6 +123,7 @@ public class SocialAndAdsTests : Fresh
         Assert.Equal(5, done);
         Assert.Equal(0, none);
         Assert.Equal(1, AwsCloud.OpenDataset("PlayerInfo").SyncCount);
+        Assert.Equal("IWIX95", DataManager.Instance.Gamedata.equipedPrimaryGunName);
         string screen = Host.Screen("videos");
         Assert.True(screen.IndexOf("> Audio paused") >= 0 && screen.IndexOf("> Audio paused") < screen.IndexOf("> Audio resumed"));
         Assert.False(AudioListener.pause);

@@ -24,7 +24,6 @@ namespace Amazon
         static readonly Dictionary<string, Dataset> datasets = new Dictionary<string, Dataset>();
 
         public static event Action<string> IdentityChanged;
-        public static event Action<Dataset> DatasetSynced;
 
         public static readonly List<KeyValuePair<string, Dictionary<string, string>>> TableItems = new List<KeyValuePair<string, Dictionary<string, string>>>();
         public static readonly List<KeyValuePair<string, string>> LambdaCalls = new List<KeyValuePair<string, string>>();
@@ -37,7 +36,6 @@ namespace Amazon
         static void Reset()
         {
             IdentityChanged = null;
-            DatasetSynced = null;
             datasets.Clear();
             TableItems.Clear();
             LambdaCalls.Clear();
@@ -95,11 +93,6 @@ namespace Amazon
             if (!datasets.TryGetValue(path, out dataset))
                 datasets[path] = dataset = new Dataset(name, path, Path.Combine(Folder, IdentityId, name + ".json"));
             return dataset;
-        }
-
-        internal static void RaiseSynced(Dataset dataset)
-        {
-            DatasetSynced?.Invoke(dataset);
         }
 
         internal static T Read<T>(string path) where T : new()

@@ -58,7 +58,7 @@ namespace Amazon.CognitoSync.SyncManager
 
         /// <summary>
         /// Pushes the records changed here since the last sync, takes the cloud's others, saves
-        /// both copies and raises AwsCloud.DatasetSynced.
+        /// both copies.
         /// </summary>
         public void Synchronize()
         {
@@ -73,7 +73,6 @@ namespace Amazon.CognitoSync.SyncManager
             AwsCloud.Write(cloudPath, cloud);
             AwsCloud.Write(localPath, this);
             SyncCount++;
-            AwsCloud.RaiseSynced(this);
         }
 
         string Records(IEnumerable<string> keys)

@@ -37,24 +37,17 @@ namespace Ixnenor.MazeMilitia.Gameplaycode
         void Start()
         {
             AwsCloud.IdentityChanged += OnIdentityChanged;
-            AwsCloud.DatasetSynced += OnDatasetSynced;
             torrelio.ui.mazemilitia.DataManager.Instance.Gamedata.RegisterDataValueChangedEvent(OnDataChanged);
         }
 
         void OnDestroy()
         {
             AwsCloud.IdentityChanged -= OnIdentityChanged;
-            AwsCloud.DatasetSynced -= OnDatasetSynced;
         }
 
         void OnIdentityChanged(string identityId)
         {
             ApplyCloudData(() => newUserLoggedIn?.Invoke(identityId));
-        }
-
-        void OnDatasetSynced(Dataset dataset)
-        {
-            ApplyCloudData(() => newUserDataSynced?.Invoke(dataset));
         }
 
         void ApplyCloudData(Action raise)
@@ -74,12 +67,15 @@ namespace Ixnenor.MazeMilitia.Gameplaycode
         }
 
         /// <summary>
-        /// Signs in to the cloud identity of the Facebook user and synchronizes the player's dataset.
+        /// Signs in to the cloud identity of the Facebook user, synchronizes the player's dataset and
+        /// hands it on as the user's data.
         /// </summary>
         public void LogInWithFacebook(string facebookId)
         {
             AwsCloud.LogInWithFacebook(facebookId);
-            AwsCloud.OpenDataset(PlayerDataset).Synchronize();
+            Dataset dataset = AwsCloud.OpenDataset(PlayerDataset);
+            dataset.Synchronize();
+            ApplyCloudData(() => newUserDataSynced?.Invoke(dataset));
         }
 
         public void PutFcmToDynamoDb(string uid, string fcmToken, Action onDone)

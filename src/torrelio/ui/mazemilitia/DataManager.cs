@@ -382,7 +382,7 @@ public class DataManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Purchase and boost flags are device-local. They are saved before the reset and put back
+    /// Purchase and boost flags, and a running boost's end, are device-local. They are saved before the reset and put back
     /// after it, because the reset would otherwise wipe them.
     /// </summary>
     public void SetUserData(Dataset playerInfo)
@@ -393,6 +393,7 @@ public class DataManager : MonoBehaviour
         bool hasProPackActivated = Gamedata.playerProfile.hasProPackActivated;
         bool hasXp150BoostActivated = Gamedata.playerProfile.hasXp150BoostActivated;
         bool hasXp200BoostActivated = Gamedata.playerProfile.hasXp200BoostActivated;
+        DateTime lastXpandCashBonusTime = Gamedata.LastXpandCashBonusTime;
 
         MainMenuManager.Instance.popupSequencers.popups.Clear();
 
@@ -410,6 +411,7 @@ public class DataManager : MonoBehaviour
         Gamedata.playerProfile.hasProPackActivated = hasProPackActivated;
         Gamedata.playerProfile.hasXp150BoostActivated = hasXp150BoostActivated;
         Gamedata.playerProfile.hasXp200BoostActivated = hasXp200BoostActivated;
+        Gamedata.LastXpandCashBonusTime = lastXpandCashBonusTime;
 
         RefreshUserDatabase(playerInfo);
 

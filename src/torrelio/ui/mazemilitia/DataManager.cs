@@ -382,8 +382,8 @@ public class DataManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Purchase and boost flags, and a running boost's end, are device-local. They are saved before the reset and put back
-    /// after it, because the reset would otherwise wipe them.
+    /// Purchase and boost flags, and a running boost's end, are device-local. They are saved before
+    /// the reset and put back after it, because the reset would otherwise wipe them.
     /// </summary>
     public void SetUserData(Dataset playerInfo)
     {

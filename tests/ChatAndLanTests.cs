@@ -62,6 +62,8 @@ public class ChatAndLanTests : Fresh
         Chat.CloseChat();
         Assert.Empty(Chat.chatingPlayers);
         Assert.False(Chat.gameObject.activeSelf);
+        Engine.Run(0.2f);
+        Assert.Equal((0, 0), (Chat.playerListContainer.childCount, Chat.messageListContainer.childCount));
     }
 
     [Fact]

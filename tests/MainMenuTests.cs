@@ -177,6 +177,11 @@ public class MainMenuTests : Fresh
         TimerConnection.Instance.LockItems(Data.RentgunsList.customList.ToList());
         Assert.Empty(Data.RentgunsList.customList);
         Assert.False(Data.Unlockgun.Contains(crateGun));
+
+        DataManager.Instance.specialGunName.Concat(DataManager.Instance.rentGunName).ToList().ForEach(Data.Unlockgun.Add);
+        Menu.GiftGuns("P26", 60);
+        Menu.GiftGuns("P26", 60, true);
+        Assert.Empty(Data.RentgunsList.customList);
     }
 
     [Fact]

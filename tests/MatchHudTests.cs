@@ -84,7 +84,11 @@ public class MatchHudTests : Fresh
     {
         MainMenuManager menu = StartMatch();
         DataManager.Instance.Gamedata.Cash = 100;
+        PhotonServer.Join(PhotonNetwork.room.Name, "Bob");
+        PhotonServer.Join(PhotonNetwork.room.Name, "Cy");
+        Engine.Frame();
         InGameRespawn respawn = ShowRespawn(menu);
+        Assert.Equal(3, respawn.containerTransform.childCount);
         CurrencyManager.Instance.MissionCredits = 1000;
         respawn.OnGunBuyClick(Gun(respawn, "IWIX95"));
         if (buy)
@@ -95,7 +99,7 @@ public class MatchHudTests : Fresh
         respawn.gameObject.SetActive(false);
         respawn.OnEquipButtonClicked();
         Assert.Equal(1000, CurrencyManager.Instance.MissionCredits);
-        Assert.Equal(new[] { false }, respawn.containerTransform.Cast<Transform>().Select(row => row.gameObject.activeSelf));
+        Assert.Equal(0, respawn.containerTransform.childCount);
 
         Host.Boot(dataPath);
         Assert.Equal(buy ? 90 : 0, DataManager.Instance.Gamedata.Cash);
@@ -115,6 +119,7 @@ public class MatchHudTests : Fresh
         Assert.Equal(iwi.transform, respawn.buyPopup.transform.parent);
         Assert.Equal("IWIX95", respawn.popupGunName.text);
         Assert.Equal("750", respawn.currencyValue.text);
+        respawn.OnGunBuyClick(respawn.secondaryWeaponObject.content.Find("Glock19").GetComponent<Button>());
         respawn.OnEquipButtonClicked();
         respawn.OnEquipButtonClicked();
         Engine.Run(0.2f);
@@ -125,6 +130,9 @@ public class MatchHudTests : Fresh
         Assert.Equal("IWIX95", MatchGameManager.Instance.LocalPlayer.weaponManager.currentWeapon.name);
         Assert.Equal("MaskGun/IWIX95", menu.inGamePlayui.gunStatus.currentGunImage.sprite.name);
         Assert.Contains("-750", Host.Screen("bought"));
+        CurrencyManager.Instance.MissionCredits = 1000;
+        respawn.OnGunBuyClick(iwi);
+        Assert.False(respawn.buyPopup.activeSelf);
     }
 
     [Fact]
@@ -211,10 +219,10 @@ public class MatchHudTests : Fresh
 
         respawn.gameObject.SetActive(false);
         feed.AddDeadEntry("Ada Lovelace", "Bob Smith", "MK18");
-        Assert.Equal(new[] { false, false }, feed.containerTransform.Cast<Transform>().Select(row => row.gameObject.activeSelf));
+        Assert.Equal(0, feed.containerTransform.childCount);
         respawn.gameObject.SetActive(true);
         feed.AddDeadEntry("Cy Young", "Bob Smith", "P26");
-        Assert.Equal(new[] { false, true }, feed.containerTransform.Cast<Transform>().Select(row => row.gameObject.activeSelf));
+        Assert.Equal(new[] { true }, feed.containerTransform.Cast<Transform>().Select(row => row.gameObject.activeSelf));
     }
 
     [Fact]

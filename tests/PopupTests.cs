@@ -40,11 +40,12 @@ public class PopupTests : Fresh
         string ran = "";
         popup.methodAfterYes = (Action)(() => ran += "y");
         popup.methodAfterOk = (Action)(() => ran += "o");
-        popup.RegisterPayButton((Action)(() => ran += "p"));
         popup.OpenPopup();
         Engine.Run(0.3f);
         popup.OnYesButtonClicked();
         popup.OnYesButtonClicked();
+        popup.RegisterPayButton((Action)(() => ran += "p"));
+        popup.OpenPopup(false, false);
         popup.OnPayButtonClicked();
         popup.OnPayButtonClicked();
         Assert.Equal("yop", ran);
@@ -57,6 +58,14 @@ public class PopupTests : Fresh
         popup.OpenPopup(false, false);
         popup.OnNoButtonClicked();
         Assert.Equal("yopc", ran);
+
+        popup.RegisterPayButton((Action)(() => ran += "stale"));
+        popup.OpenPopup(false, false);
+        popup.OnCloseButtonClicked();
+        popup.RegisterPayButton((Action)(() => ran += "P"));
+        popup.OpenPopup(false, false);
+        popup.OnPayButtonClicked();
+        Assert.Equal("yopcP", ran);
     }
 
     [Theory]
@@ -115,6 +124,17 @@ public class PopupTests : Fresh
         Assert.Equal("Level 3", Menu.levelUpgradePopup.newLevelText.text);
         Assert.Equal(cash + 200 + 300, Data.Cash);
         Assert.Equal(gold + 10 + 15, Data.Gold);
+
+        Menu.levelUpgradePopup.OnCloseButtonClick();
+        Engine.Run(0.3f);
+        cash = Data.Cash;
+        Data.Level = 4;
+        Menu.gameObject.SetActive(false);
+        Menu.gameObject.SetActive(true);
+        Menu.levelUpgradePopup.OnCloseButtonClick();
+        Engine.Run(3f);
+        Assert.False(Shown(Menu.levelUpgradePopup));
+        Assert.Equal(cash + Menu.levelUpgradePopup.BonusCaseValue[3], Data.Cash);
     }
 
     [Fact]

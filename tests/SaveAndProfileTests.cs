@@ -201,7 +201,8 @@ public class SaveAndProfileTests : Fresh
         Host.Boot(dataPath);
         var changed = new List<string>();
         var properties = new List<string>();
-        Data.RegisterDataValueChangedEvent((key, value) => changed.Add(key + "=" + value));
+        Action<string, object> handler = (key, value) => changed.Add(key + "=" + value);
+        Data.RegisterDataValueChangedEvent(handler);
         Data.propertyValueChanged += (key, value) => properties.Add(key + "=" + value);
 
         Data.Cash = -5;
@@ -228,6 +229,11 @@ public class SaveAndProfileTests : Fresh
         Assert.Equal(3, Data.ammoCount["FragGrenade"]);
         Assert.Equal(new[] { "cash=0", "gold=-5", "dth=1", "gp=1", "days=1", "med=1", "mDay=10", "fUp=1", "xp=1", "sb=True", "uGn=0,1,2,3", "uPl=0,1,2", "rGn=5", "kc4=2", "kc4=5" }, changed);
         Assert.Equal(new[] { "cash=0", "gold=-5", "kill=2", "deaths=1", "gameplay=1", "AKMKill=2", "AKMKill=5" }, properties);
+
+        Data.DeRegisterDataValueChangedEvent(handler);
+        Data.Unlockgun.Add("AKM");
+        Data.AddKillCount("AKM", 1);
+        Assert.Equal(15, changed.Count);
     }
 
     [Theory]

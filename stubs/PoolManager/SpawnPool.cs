@@ -42,14 +42,15 @@ namespace PathologicalGames
         }
 
         /// <summary>
-        /// Deactivates the instance; a copy made by this pool waits for the next Spawn of its
-        /// prefab (once, however often it is despawned).
+        /// Deactivates the instance; a copy made by this pool goes back under the pool and waits
+        /// for the next Spawn of its prefab (once, however often it is despawned).
         /// </summary>
         public void Despawn(Transform instance)
         {
             instance.gameObject.SetActive(false);
             if (prefabOf.ContainsKey(instance) && !despawned.Contains(instance))
             {
+                instance.SetParent(transform);
                 despawned.Add(instance);
             }
         }

@@ -192,9 +192,8 @@ namespace Ixnenor.MazeMilitia.Gameplaycode
 
         private IEnumerator<float> ClearPlayerList()
         {
-            // Despawning may reparent a child, which changes childCount and shifts indices while
-            // this loop runs.
-            for (int i = 0; i < playerListContainer.childCount; i++)
+            // Despawning reparents a child, so the loop runs from the last child down.
+            for (int i = playerListContainer.childCount - 1; i >= 0; i--)
             {
                 Transform child = playerListContainer.GetChild(i);
                 if (child != null)
@@ -210,7 +209,7 @@ namespace Ixnenor.MazeMilitia.Gameplaycode
 
         private IEnumerator<float> ClearChat()
         {
-            for (int i = 0; i < messageListContainer.childCount; i++)
+            for (int i = messageListContainer.childCount - 1; i >= 0; i--)
             {
                 Transform child = messageListContainer.GetChild(i);
                 if (child != null)

@@ -51,10 +51,9 @@ namespace Ixnenor.MazeMilitia.Gameplaycode
 
         void ClearList()
         {
-            for (int i = 0; i < containerTransform.childCount; i++)
+            for (int i = containerTransform.childCount - 1; i >= 0; i--)
             {
-                // Index order assumes each despawned row leaves this container; if a row is moved
-                // out during the loop, the next one is skipped.
+                // Each despawned row leaves this container, so the last row goes first.
                 PoolManager.Pools["inGame"].Despawn(containerTransform.GetChild(i));
             }
         }

@@ -33,13 +33,13 @@ namespace torrelio.ui.mazemilitia
 
         void OnEnable()
         {
-            // The gold reward was stored by earlier play. With none, the popup closes itself, but
-            // the code below still runs in that case.
+            // The gold reward was stored by earlier play. With none, the popup closes itself.
             achivementEarning = PlayerPrefs.GetInt("AchivementGift");
 
             if (achivementEarning <= 0)
             {
                 gameObject.SetActive(false);
+                return;
             }
 
             AudioManager.Instance.PlaySFX("Level Up", null, 0.0f);

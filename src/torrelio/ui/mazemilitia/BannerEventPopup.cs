@@ -72,6 +72,9 @@ namespace torrelio.ui.mazemilitia
             {
                 methodAfterClose = null;
             }
+
+            payButtonClickListener = null;
+            buyButtonClickListener = null;
         }
 
         /// <summary>
@@ -317,7 +320,7 @@ namespace torrelio.ui.mazemilitia
         public void RegisterPayButton(Action action)
         {
             // Listeners are combined with +=, so several registrations all fire on one click and
-            // are then cleared together.
+            // are then cleared together, or on disable.
             payButtonClickListener += action;
         }
 

@@ -279,29 +279,29 @@ namespace torrelio.ui.mazemilitia
         }
 
         /// <summary>
-        /// Collections get the combined delegate, not just action. Calling this repeatedly can
-        /// register earlier handlers more than once.
+        /// The collections get action itself, so that deregistering the same handler removes it
+        /// there too.
         /// </summary>
         public void RegisterDataValueChangedEvent(Action<string, object> action)
         {
             dataChanged += action;
-            Unlockgun.RegisterValueChangedListener(dataChanged);
-            RentgunsList.RegisterValueChangedListener(dataChanged);
-            Unlockplayer.RegisterValueChangedListener(dataChanged);
-            upgradeLevel.RegisterValueChangedListener(dataChanged);
-            ammoCount.RegisterValueChangedListener(dataChanged);
-            killCount.RegisterValueChangedListener(dataChanged);
+            Unlockgun.RegisterValueChangedListener(action);
+            RentgunsList.RegisterValueChangedListener(action);
+            Unlockplayer.RegisterValueChangedListener(action);
+            upgradeLevel.RegisterValueChangedListener(action);
+            ammoCount.RegisterValueChangedListener(action);
+            killCount.RegisterValueChangedListener(action);
         }
 
         public void DeRegisterDataValueChangedEvent(Action<string, object> action)
         {
             dataChanged -= action;
-            Unlockgun.DeRegisterValueChangedListener(dataChanged);
-            RentgunsList.DeRegisterValueChangedListener(dataChanged);
-            Unlockplayer.DeRegisterValueChangedListener(dataChanged);
-            upgradeLevel.DeRegisterValueChangedListener(dataChanged);
-            ammoCount.DeRegisterValueChangedListener(dataChanged);
-            killCount.DeRegisterValueChangedListener(dataChanged);
+            Unlockgun.DeRegisterValueChangedListener(action);
+            RentgunsList.DeRegisterValueChangedListener(action);
+            Unlockplayer.DeRegisterValueChangedListener(action);
+            upgradeLevel.DeRegisterValueChangedListener(action);
+            ammoCount.DeRegisterValueChangedListener(action);
+            killCount.DeRegisterValueChangedListener(action);
         }
 
         /// <summary>

@@ -107,8 +107,8 @@ namespace torrelio.ui.mazemilitia
             MainMenuManager.Instance.popupPanel1.OnNoButtonClicked();
             MainMenuManager.Instance.bannerEventPopup.OnNoButtonClicked();
             // Scoreboard rows are pooled, so they go back to the "inGame" pool and are not
-            // destroyed.
-            for (var i = 0; i < containerTransform.childCount; i++) {
+            // destroyed; the last row goes first, as each despawned row leaves the container.
+            for (var i = containerTransform.childCount - 1; i >= 0; i--) {
                 PoolManager.Pools["inGame"].Despawn(containerTransform.GetChild(i));
             }
             MainMenuManager.Instance.UnloadResourceImage(killedByWeapon);
@@ -467,7 +467,7 @@ namespace torrelio.ui.mazemilitia
         /// <param name="gunName"></param>
         public void OnGunBuyClick(Button gunName)
         {
-            // The category is stored in a field because the deferred equip action reads it later,
+            // The category is stored in a field; the deferred equip action keeps its own copy for
             // when the choice is confirmed.
             if (_canSwitchWeapon) {
                 catagory = WeaponUpgradeDataHolder.Instance.GetCategoryOfWeapon(gunName.name);
@@ -489,6 +489,7 @@ namespace torrelio.ui.mazemilitia
                 var currency = InGameMissionWeaponDataHolder.Instance.GetWeaponMissionUpgradeValue(gunName.name);
                 if (CurrencyManager.Instance.MissionCredits >= currency) {
                     EnablePopup(gunName, currency);
+                    var gunCategory = catagory;
                     // Only one pending action exists at a time; a new click replaces it, and
                     // cancel or disable clears it.
                     methodAfterEquip = () => {
@@ -498,7 +499,7 @@ namespace torrelio.ui.mazemilitia
                         OnInGameGunPurchased();
                         MainMenuManager.Instance.inGamePlayui.gunStatus.InGameWeaponPurchased(gunName.name, weaponUpgradeData.weaponCategory);
                         EquipedImageSet(gunName);
-                        if (catagory == WeaponCategory.Primary) {
+                        if (gunCategory == WeaponCategory.Primary) {
                             lastPrimaryGun = gunName.name;
                         } else {
                             lastSecondaryGun = gunName.name;

@@ -7,7 +7,7 @@ namespace torrelio.ui.mazemilitia
 {
 	/// <summary>
 	/// Level-up reward popup. The new level is read from the "NewLevel" PlayerPrefs key, and the
-	/// base reward is granted once the gun animation starts.
+	/// base reward is granted once the gun animation starts, or when the popup closes before.
 	/// </summary>
 	public class LevelupgradePopup : MonoBehaviour
 	{
@@ -80,6 +80,12 @@ namespace torrelio.ui.mazemilitia
 		{
 			AtlasManager.Instance.RemoveAtlas("GUI/Medal/" + MainMenuManager.Instance.GetMedalAtlasName(PlayerPrefs.GetInt("NewLevel")));
 			MedalFadeOut();
+			// Closed before the gun animation started: the base reward is granted now, as the
+			// delayed grant stops with the popup.
+			if (!gunAnimation.activeSelf)
+			{
+				OnClickClaimButton();
+			}
 			// The totals are cleared on close, so the caller must set them again before the next
 			// opening.
 			totalCash = 0;
@@ -144,7 +150,8 @@ namespace torrelio.ui.mazemilitia
 		{
 			gunAnimation.SetActive(true);
 			// The base reward is granted and saved when the gun animation starts,
-			// startGunAnimation seconds after opening, whether or not the player presses claim.
+			// startGunAnimation seconds after opening, whether or not the player presses claim,
+			// or on an earlier close.
 			OnClickClaimButton();
 		}
 	}

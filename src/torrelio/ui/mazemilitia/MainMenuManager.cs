@@ -1078,6 +1078,7 @@ namespace torrelio.ui.mazemilitia
                                     }
                                     DataManager.Instance.SaveGameData();
                                     EquipGunChange("MK18");
+                                    popupSequencers.OpenPopupInSequence();
                                 }
                                 else
                                 {
@@ -1512,7 +1513,8 @@ namespace torrelio.ui.mazemilitia
         /// <summary>
         /// time is in minutes, and the rental expires that many minutes after the current UTC time.
         /// A gun that is already unlocked is swapped for a random rent gun (crate gifts) or special
-        /// gun (other gifts), and the call repeats with the same time.
+        /// gun (other gifts), and the call repeats with the same time while one of those is still
+        /// locked.
         /// </summary>
         public void GiftGuns(string gunName, float time, bool crateGiftGun = false)
         {
@@ -1529,13 +1531,13 @@ namespace torrelio.ui.mazemilitia
                 }
           
                 TimerConnection.Instance.UnlockItem(gunName, System.DateTime.UtcNow.AddMinutes(time));
-            } else if (crateGiftGun)
+            } else if (crateGiftGun && DataManager.Instance.rentGunName.Exists(gun => !DataManager.Instance.Gamedata.Unlockgun.Contains(gun)))
             {
                 GiftGuns(
                     DataManager.Instance.rentGunName[UnityEngine.Random.Range(0, DataManager.Instance.rentGunName.Count)], time,
                     true);
             }
-            else
+            else if (!crateGiftGun && DataManager.Instance.specialGunName.Exists(gun => !DataManager.Instance.Gamedata.Unlockgun.Contains(gun)))
             {
                 GiftGuns(
                     DataManager.Instance.specialGunName[UnityEngine.Random.Range(0, DataManager.Instance.specialGunName.Count)],

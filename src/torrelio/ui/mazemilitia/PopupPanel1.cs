@@ -68,6 +68,9 @@ namespace torrelio.ui.mazemilitia
             {
                 methodAfterClose = null;
             }
+
+            payButtonClickListener = null;
+            buyButtonClickListener = null;
         }
 
         /// <summary>
@@ -296,7 +299,7 @@ namespace torrelio.ui.mazemilitia
         /// <param name="action">Action.</param>
         public void RegisterPayButton(Action action)
         {
-            // Registrations stack and are cleared only after firing on click, not on disable.
+            // Registrations stack and are cleared after firing on click, or on disable.
             payButtonClickListener += action;
         }
 

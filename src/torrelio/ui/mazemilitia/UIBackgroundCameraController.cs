@@ -77,7 +77,7 @@ namespace torrelio.ui.mazemilitia
 					_rotationAroundMase = null;
 				}
 				_rotationAroundMase = RotateAroundMaze ();
-				StartCoroutine (RotateAroundMaze ());
+				StartCoroutine (_rotationAroundMase);
 			});
 		
 		}

@@ -75,11 +75,25 @@ public class AchievementMediator : MonoBehaviour {
     #endregion
    
     #region UnityMethods
+    bool started;
+
+    /// <summary>
+    /// Start hooks the handlers up the first time; each later enable hooks them up again.
+    /// </summary>
+    void OnEnable()
+    {
+        if (started)
+        {
+            RegisterMethods();
+        }
+    }
+
     /// <summary>
     /// Waits two frames so the manager singletons exist before the handlers are hooked up.
     /// </summary>
     IEnumerator Start()
     {
+        started = true;
         yield return new WaitForEndOfFrame();
         yield return new WaitForEndOfFrame();
       
@@ -89,7 +103,7 @@ public class AchievementMediator : MonoBehaviour {
 
 
     /// <summary>
-    /// Unhooks here so the handlers are not added a second time when the object is enabled again.
+    /// Unhooks here so the handlers are not added a second time when OnEnable hooks them up again.
     /// </summary>
     void OnDisable()
     {

@@ -70,7 +70,7 @@ public class ExitPanelPopup : MonoBehaviour
     public void OnClickHourDropDown()
     {
         // Choosing a hour already past today snaps back to the default slot.
-        if (hourDropDown.value < currenTime.Hour)
+        if (dayDropDown.value == 0 && hourDropDown.value < currenTime.Hour)
         {
             CheckTimer();
         }
@@ -98,9 +98,8 @@ public class ExitPanelPopup : MonoBehaviour
 
         if (dayDropDown.value == 0)
         {
-            // Today: index 20 gives 21 hours from now. This is measured from now, not from
-            // midnight.
-            v = hourDropDown.value + 1;
+            // Today: for example at 10:00 with index 20, 20 + 1 - 10 = 11 hours.
+            v = hourDropDown.value + 1 - currenTime.Hour;
         }
         else
         {

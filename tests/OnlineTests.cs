@@ -65,7 +65,7 @@ public class OnlineTests : Fresh
 
     [Theory]
     [InlineData(false, "Make Sure You Are Connected To The Internet.")]
-    [InlineData(true, "Please Update to version 1")]
+    [InlineData(true, "Please Update to version 1.0")]
     public void QuickPlayOfflineOrOutdatedOnlyShowsThePopup(bool outdated, string message)
     {
         Host.Boot(dataPath);

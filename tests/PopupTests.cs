@@ -230,8 +230,8 @@ public class PopupTests : Fresh
     }
 
     [Theory]
-    [InlineData(5, 0, 8, "09:00:00")]
-    [InlineData(15, 0, 20, "21:00:00")]
+    [InlineData(5, 0, 8, "04:00:00")]
+    [InlineData(15, 0, 20, "06:00:00")]
     [InlineData(22, 1, 8, "11:00:00")]
     public void ExitYesRemindsAtTheDefaultSlotThenQuits(int hour, int day, int slot, string delay)
     {

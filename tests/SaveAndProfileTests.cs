@@ -265,6 +265,9 @@ public class SaveAndProfileTests : Fresh
     {
         Host.Boot(dataPath);
         int gold = Data.Gold;
+        GameObject mediator = Engine.FindAll<AchievementMediator>(true)[0].gameObject;
+        mediator.SetActive(false);
+        mediator.SetActive(true);
         Data.Kills = 1;
 
         Assert.Equal(new[] { "FirstBlood" }, Data.unlockedAchievementsName);

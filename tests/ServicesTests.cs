@@ -173,9 +173,15 @@ public class ServicesTests : Fresh
     public void NewerVersionShowsTheUpdatePopupAndStops()
     {
         Host.Boot(dataPath);
+        string seen = null;
+        UpdateChecker.Instance.remoteValuesFetched = () => seen = UpdateChecker.Instance.UpdatedVersion;
         FirebaseRemoteConfig.FetchFile = RemoteConfig(dataPath, "{\"version_update\":\"2.0\"}");
         UpdateChecker.Instance.FetchData();
-        Assert.True(SpinWait.SpinUntil(() => UpdateChecker.Instance.UpdatedVersion == "2.0", 2000));
+        Assert.True(SpinWait.SpinUntil(() => seen != null, 2000));
+        Assert.Equal("2.0", seen);
+        // A comma-decimal culture and a three-part version read the same.
+        var culture = System.Globalization.CultureInfo.CurrentCulture;
+        System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("fr-FR");
         PrefabManager.Instance.playerPrefabLoaded = false;
         StartGameUI.Instance.noInternetPopup.gameObject.SetActive(false);
 
@@ -186,6 +192,9 @@ public class ServicesTests : Fresh
         Assert.False(PrefabManager.Instance.playerPrefabLoaded);
         Assert.True(UpdateChecker.Instance.IsLatestVersionAvailable());
         Assert.Contains("Please Update to version 2", Host.Screen("check"));
+        Application.version = "2.0.1";
+        Assert.False(UpdateChecker.Instance.IsLatestVersionAvailable());
+        System.Globalization.CultureInfo.CurrentCulture = culture;
     }
 
     [Fact]
@@ -221,6 +230,8 @@ public class ServicesTests : Fresh
         WebBackend.FailNext = 1;
         db.DeleteRequest();
         Engine.Run(0.2f);
+        Assert.Single(RequestsTo("/delete.php"));
+        Engine.Run(10f);
         var deletes = RequestsTo("/delete.php");
         Assert.Equal(2, deletes.Length);
         Assert.Equal(UidHash, deletes[1].Form["ah"]);

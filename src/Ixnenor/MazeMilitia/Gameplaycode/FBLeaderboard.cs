@@ -145,11 +145,12 @@ namespace Ixnenor.MazeMilitia.Gameplaycode
 
         /// <summary>
         /// Sprites are named "Rank1".."RankN" and "Medal1".."MedalN" with N = topPlayer. The lists
-        /// are never cleared, so each enable adds another N entries, but only the first N are ever
-        /// read.
+        /// are filled again from the atlas just loaded on each enable.
         /// </summary>
         public void AddTop4SpriteInList()
         {
+            top4BG.Clear();
+            top4Rank.Clear();
             for (int i = 0; i < topPlayer; i++)
             {
                 top4BG.Add(leaderBoard.GetSpriteImageRegistrationNotRequired("Rank" + (i + 1)));

@@ -125,8 +125,9 @@ namespace Ixnenor.MazeMilitia.Gameplaycode
                 else
                 {
 
-                    // The same callback then runs after the interstitial closes, so the reward is
-                    // given without a rewarded video.
+                    // The same callback then runs after the interstitial closes instead, so the
+                    // reward is given without a rewarded video, and once only.
+                    completedRewardBasedVideo = null;
                     ViewInterstitialAd(oncomplete, videoNotAvailableAction);
                     RequestRewardBasedVideo();
                 }

@@ -123,9 +123,12 @@ namespace Ixnenor.MazeMilitia.Gameplaycode
 
                     else
                     {
-                        if (remoter && remoterThirdPerson)
+                        if (remoterThirdPerson)
                         {
-                            remoterThirdPerson.syncRemoteBombs -= remoter.OnSyncRemoteBombsListener;
+                            if (remoter)
+                            {
+                                remoterThirdPerson.syncRemoteBombs -= remoter.OnSyncRemoteBombsListener;
+                            }
                             remoterThirdPerson.remoterPlaced -= OnRemoterPlaced;
                             remoterThirdPerson.usableCountUsed -= OnUsableCountUsed;
                         }

@@ -28,7 +28,7 @@ namespace Ixnenor.MazeMilitia.Gameplaycode
 		}
 
 		/// <summary>
-		/// Later parsed as a decimal number and compared with Application.version.
+		/// Later parsed as a version and compared with Application.version.
 		/// </summary>
 		public string UpdatedVersion
 		{
@@ -639,10 +639,10 @@ namespace Ixnenor.MazeMilitia.Gameplaycode
 			switch (info.LastFetchStatus)
 			{
 				case LastFetchStatus.Success:
-					// Subscribers are notified before ActivateFetched, so any getter called inside
-					// the callback still returns the previously active values.
-					OnRemoteValuesFetched();
+					// Subscribers are notified after ActivateFetched, so getters called inside the
+					// callback return the fetched values.
 					bool activated =FirebaseRemoteConfig.ActivateFetched();
+					OnRemoteValuesFetched();
 					DebugHelper.Log(System.String.Format("Remote data loaded and ready (last fetch time {0} and Actived {1}).",
 									   info.FetchTime,activated));
 					break;
@@ -676,11 +676,10 @@ namespace Ixnenor.MazeMilitia.Gameplaycode
 
 		public bool IsLatestVersionAvailable()
 		{
-			// Compares the versions as decimals using the current culture. For example, "1.10"
-			// parses as 1.1, which counts as older than "1.9". A string such as "1.2.3" throws
-			// FormatException.
-			float serverVersion = (float)System.Convert.ToDouble(FirebaseRemoteConfig.GetValue("version_update").StringValue);
-			float currentVersion = (float)System.Convert.ToDouble(Application.version);
+			// Compares the versions part by part, in any culture: "1.10" is newer than "1.9", and
+			// "1.2.3" reads as three parts.
+			System.Version serverVersion = System.Version.Parse(FirebaseRemoteConfig.GetValue("version_update").StringValue);
+			System.Version currentVersion = System.Version.Parse(Application.version);
 			if (currentVersion < serverVersion)
 			{
 
@@ -712,10 +711,10 @@ namespace Ixnenor.MazeMilitia.Gameplaycode
 			
             DebugHelper.Log("Remote Version :" + FirebaseRemoteConfig.GetValue("version_update").StringValue);
 
-            float serverVersion = (float)System.Convert.ToDouble(FirebaseRemoteConfig.GetValue("version_update").StringValue);
+            System.Version serverVersion = System.Version.Parse(FirebaseRemoteConfig.GetValue("version_update").StringValue);
              DebugHelper.Log("Remote Version converted : " + serverVersion+"CurrentVersion ---- "+ Application.version);
 
-			float currentVersion = (float)System.Convert.ToDouble(Application.version);
+			System.Version currentVersion = System.Version.Parse(Application.version);
 			// If a newer version exists, this shows the popup and ends. The player prefab load and
 			// the login flow are skipped.
 			if (currentVersion < serverVersion)

@@ -95,7 +95,7 @@ namespace com.ixnenor.mazemilitia
             form.AddField("me_uid", UserProfileInfo.UID);
             form.AddField("me_token", fcmToken);
             form.AddField("handshake", handshakenumber.ToString());
-            string playerList = null;
+            string playerList = string.Empty;
             for (int i = 0; i < OnlinePlayerList.Count; i++)
             {
                 if (i < OnlinePlayerList.Count - 1)
@@ -221,11 +221,13 @@ namespace com.ixnenor.mazemilitia
             {
                 if (www.text == "fail")
                 {
+                    yield return new WaitForSeconds(10f);
                     DeleteRequest();
                 }
             }
             else
             {
+                yield return new WaitForSeconds(10f);
                 DeleteRequest();
             }
         }

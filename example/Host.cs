@@ -73,6 +73,8 @@ public static class Host
         RegisterScenes();
         SceneManager.LoadScene("Logo");
         Engine.Run(1.5f);
+        // The remote config fetch finishes on its own thread while the logo plays in real time.
+        System.Threading.SpinWait.SpinUntil(() => UpdateChecker.Instance.remoteValueInitiliazed, 2000);
         show?.Invoke(Screen("logo"));
         for (int i = 0; i < 1000 && SceneManager.GetActiveScene().name != "Mainmenu"; i++)
         {

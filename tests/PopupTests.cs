@@ -77,6 +77,13 @@ public class PopupTests : Fresh
         RateUsPopup rate = Menu.rateUsPopup;
         rate.gameObject.SetActive(true);
         Assert.Equal(1, PlayerPrefs.GetInt("RateDone"));
+        // Ten more opens without a rating stop short of the rated mark.
+        for (int i = 0; i < 10; i++)
+        {
+            rate.gameObject.SetActive(false);
+            rate.gameObject.SetActive(true);
+        }
+        Assert.Equal(9, PlayerPrefs.GetInt("RateDone"));
         rate.ClickOnStart(star);
         Assert.Equal(star + 1, rate.starImages.Count(Shown));
         Host.Screen("stars");
@@ -85,6 +92,8 @@ public class PopupTests : Fresh
         Assert.Contains(url, Host.Screen("rated"));
         Assert.Equal(10, PlayerPrefs.GetInt("RateDone"));
         Assert.False(Shown(rate));
+        rate.gameObject.SetActive(true);
+        Assert.Equal(10, PlayerPrefs.GetInt("RateDone"));
     }
 
     [Fact]

@@ -591,9 +591,6 @@ namespace Ixnenor.MazeMilitia.Gameplaycode
 			FirebaseRemoteConfig.SetDefaults(defaults);
 
 			FetchData();
-			// Set as soon as the fetch starts, not when it finishes. Readers waiting on this flag
-			// see the defaults or previously activated values.
-			remoteValueInitiliazed = true;
 		}
 
 		void GetFirebaseRemoteValues()
@@ -661,6 +658,9 @@ namespace Ixnenor.MazeMilitia.Gameplaycode
 					DebugHelper.Log("Latest Fetch call still pending.");
 					break;
 			}
+			// Set once the fetch has finished, so readers waiting on this flag see the fetched
+			// values (or, when it failed, the defaults).
+			remoteValueInitiliazed = true;
 		}
 
 		public Dictionary<string, object> defaults = new Dictionary<string, object>();

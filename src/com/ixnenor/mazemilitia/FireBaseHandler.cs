@@ -1,4 +1,5 @@
 using Facebook.Unity;
+using Firebase.Extensions;
 using Firebase.Messaging;
 using System;
 using System.Collections;
@@ -55,7 +56,7 @@ namespace com.ixnenor.mazemilitia
                 dependencyStatus = Firebase.FirebaseApp.CheckDependencies();
                 if (dependencyStatus != Firebase.DependencyStatus.Available)
                 {
-                    Firebase.FirebaseApp.FixDependenciesAsync().ContinueWith(task =>
+                    Firebase.FirebaseApp.FixDependenciesAsync().ContinueWithOnMainThread(task =>
                     {
                         dependencyStatus = Firebase.FirebaseApp.CheckDependencies();
                         if (dependencyStatus == Firebase.DependencyStatus.Available)

@@ -25,10 +25,11 @@ namespace torrelio.ui.mazemilitia
                 starImages[i].gameObject.SetActive(false);
             }
 
-            // Counts opens; RateNowButton later sets it to 10, which lets other code tell a
-            // finished rating from a plain open count.
+            // Counts opens up to 9; RateNowButton later sets it to 10, which lets other code
+            // tell a finished rating from a plain open count.
             int temp = PlayerPrefs.GetInt("RateDone", 0);
-            temp++;
+            if (temp < 9)
+                temp++;
             PlayerPrefs.SetInt("RateDone", temp);
         }
 

@@ -34,7 +34,6 @@ public class MainMenuTests : Fresh
         Directory.CreateDirectory(dataPath);
         File.WriteAllText(Path.Combine(dataPath, "config.json"), "{\"maxRemoter\": 4}");
         Host.Boot(dataPath, Path.Combine(dataPath, "config.json"));
-        SpinWait.SpinUntil(() => UpdateChecker.Instance.MaxRemoter == 4, 2000);
         Menu.gameObject.SetActive(false);
         Data.equipedPrimaryGunName = "AKM";
         NetworkManager.Instance.IsQuickJoin = true;

@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Threading;
 using com.ixnenor.mazemilitia;
 using Ixnenor.MazeMilitia.Gameplaycode;
 using torrelio.ui.mazemilitia;
@@ -104,13 +103,11 @@ public class PopupTests : Fresh
         File.WriteAllText(config, "{\"rateusOn\": 1, \"rateAfter\": 2}");
         Host.Boot(dataPath);
         Assert.Equal(0, PlayerPrefs.GetInt("RateUs"));
-        // The config activates on another thread: the logo screen waits for it before the menu starts.
-        Action<string> fetched = _ => SpinWait.SpinUntil(() => UpdateChecker.Instance.RateusOn == 1, 2000);
-        Host.Boot(dataPath, config, fetched);
+        Host.Boot(dataPath, config);
         Assert.Equal(1, PlayerPrefs.GetInt("RateUs"));
         Assert.False(Shown(Menu.rateUsPopup));
 
-        Host.Boot(dataPath, config, fetched);
+        Host.Boot(dataPath, config);
         Assert.Equal(0, PlayerPrefs.GetInt("RateUs"));
         Assert.True(Shown(Menu.rateUsPopup));
     }

@@ -94,20 +94,20 @@ public class ExitPanelPopup : MonoBehaviour
     /// </summary>
     public void ClickOnYesButton()
     {
-        int v = 0;
+        int hoursUntilReminder = 0;
 
         if (dayDropDown.value == 0)
         {
             // Today: for example at 10:00 with index 20, 20 + 1 - 10 = 11 hours.
-            v = hourDropDown.value + 1 - currenTime.Hour;
+            hoursUntilReminder = hourDropDown.value + 1 - currenTime.Hour;
         }
         else
         {
             // Tomorrow: for example at 22:00 with index 8, 8 + 1 + (24 - 22) = 11 hours.
-            v = hourDropDown.value + 1 + (24 - currenTime.Hour);
+            hoursUntilReminder = hourDropDown.value + 1 + (24 - currenTime.Hour);
         }
 
-        LNBase.SetRemindMeForPlayNotification(TimeSpan.FromHours(v));
+        LNBase.SetRemindMeForPlayNotification(TimeSpan.FromHours(hoursUntilReminder));
         ClickOnNoButton();
         // The popup closes first, then the screen fades and methodAfterYes runs from the fader.
         ScreenFader.Instance.FadeIn(1f, null, methodAfterYes);

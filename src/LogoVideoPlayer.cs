@@ -52,10 +52,10 @@ public class LogoVideoPlayer : MonoBehaviour
 	void DecideLoadingScreen ()
 	{
 		// Random.Range with int arguments excludes the upper bound, so the result is 1 to 6.
-		int num = UnityEngine.Random.Range(1, 7);
+		int loadingSetNo = UnityEngine.Random.Range(1, 7);
 		// The chosen set is stored in PlayerPrefs so that later screens can reuse it.
-		PlayerPrefs.SetInt("loadingIndexOnFirstScreen", num);
-		loadingScreen.loadingSetNo = num;
+		PlayerPrefs.SetInt("loadingIndexOnFirstScreen", loadingSetNo);
+		loadingScreen.loadingSetNo = loadingSetNo;
 		loadingScreen.loadingCompleted = LoadNextScene;
 		loadingScreen.gameObject.SetActive(true);
 		this.InvokeAction(GetTime, 0.5f);

@@ -338,11 +338,11 @@ public class ServicesTests : Fresh
         Engine.Run(2f);
         Assert.Equal("Mainmenu", SceneManager.GetActiveScene().name);
 
-        GUIManager kept = GUIManager.Instnace;
+        GUIManager kept = GUIManager.Instance;
         GUIManager copy = new GameObject("GUIManager").AddComponent<GUIManager>();
         Engine.Frame();
         Assert.True(copy == null);
         Assert.True(kept != null);
-        Assert.Same(kept, GUIManager.Instnace);
+        Assert.Same(kept, GUIManager.Instance);
     }
 }

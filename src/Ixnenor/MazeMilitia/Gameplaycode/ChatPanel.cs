@@ -55,9 +55,9 @@ namespace Ixnenor.MazeMilitia.Gameplaycode
             // when sending.
             if (!sender.IsLocal)
             {
-                string stri = sender.NickName + " : " + message;
-                AddMessageToMessageLog(stri);
-                AddMessageToMessageBox(stri, broadcastMessagePrefab);
+                string chatLine = sender.NickName + " : " + message;
+                AddMessageToMessageLog(chatLine);
+                AddMessageToMessageBox(chatLine, broadcastMessagePrefab);
             }
         }
 
@@ -65,9 +65,9 @@ namespace Ixnenor.MazeMilitia.Gameplaycode
         {
             if (!sender.IsLocal)
             {
-                string stri = sender.NickName + " : " + message;
-                AddMessageToMessageLog(stri);
-                AddMessageToMessageBox(stri, commanMessagePrefab);
+                string chatLine = sender.NickName + " : " + message;
+                AddMessageToMessageLog(chatLine);
+                AddMessageToMessageBox(chatLine, commanMessagePrefab);
             }
         }
 
@@ -99,12 +99,12 @@ namespace Ixnenor.MazeMilitia.Gameplaycode
         {
             // Message rows come from the "inGame" pool, so text and scale are reset on every
             // spawn.
-            Transform preFab = PoolManager.Pools["inGame"].Spawn(prefab.transform);
-            preFab.SetParent(messageListContainer);
-            preFab.SetAsLastSibling();
+            Transform messageRow = PoolManager.Pools["inGame"].Spawn(prefab.transform);
+            messageRow.SetParent(messageListContainer);
+            messageRow.SetAsLastSibling();
             // Reparenting can leave a scale from the canvas, so it is forced back to one.
-            preFab.localScale = Constants.vector3One;
-            preFab.GetChild(0).GetComponent<Text>().text = message;
+            messageRow.localScale = Constants.vector3One;
+            messageRow.GetChild(0).GetComponent<Text>().text = message;
             // Delayed so the new row is laid out before the scroll snaps to the bottom.
             this.InvokeAction(ScrollingAdjustment, 0.05f);
         }
@@ -162,12 +162,12 @@ namespace Ixnenor.MazeMilitia.Gameplaycode
                 // The local player never gets a row, so messages cannot be sent to oneself.
                 if (!photonPlayerList[i].IsLocal)
                 {
-                    Transform preFab = PoolManager.Pools["inGame"].Spawn(chatPlayerPrefab.transform);
-                    preFab.SetParent(playerListContainer);
-                    preFab.SetAsLastSibling();
-                    preFab.localScale = Constants.vector3One;
+                    Transform playerRow = PoolManager.Pools["inGame"].Spawn(chatPlayerPrefab.transform);
+                    playerRow.SetParent(playerListContainer);
+                    playerRow.SetAsLastSibling();
+                    playerRow.localScale = Constants.vector3One;
 
-                    ChatingPlayer chater = preFab.GetComponent<ChatingPlayer>();
+                    ChatingPlayer chater = playerRow.GetComponent<ChatingPlayer>();
                     chater.photonPlayer = photonPlayerList[i];
                     chater.RefreshData();
                     chatingPlayers.Add(chater);

@@ -267,7 +267,7 @@ namespace Ixnenor.MazeMilitia.Gameplaycode
             };
             HZIncentivizedAd.SetDisplayListener(listener);
 
-            HZInterstitialAd.AdDisplayListener listener1 = delegate (string adState, string adTag)
+            HZInterstitialAd.AdDisplayListener interstitialListener = delegate (string adState, string adTag)
             {
                 if (adState.Equals("show"))
                 {
@@ -309,7 +309,7 @@ namespace Ixnenor.MazeMilitia.Gameplaycode
                     AudioManager.Instance.PauseAllAudio(false);
                 }
             };
-            HZInterstitialAd.SetDisplayListener(listener1);
+            HZInterstitialAd.SetDisplayListener(interstitialListener);
             // Both ad types are fetched at start so one can be ready the first time it is asked
             // for.
             RequestRewardBasedVideo();

@@ -736,10 +736,10 @@ namespace Ixnenor.MazeMilitia.Gameplaycode
 			{
 	            StartGameUI.Instance.EnableMainUI();
 
-				int val = PlayerPrefs.GetInt("Tutorial", 0);
+				int tutorialFlag = PlayerPrefs.GetInt("Tutorial", 0);
 				// A Tutorial flag of 1 hides the loading screen. Any other value leaves it
 				// showing.
-				if (val == 1)
+				if (tutorialFlag == 1)
 				{
 					StartScreenUIManager.Instance.EnableLoadingScreen(false);
 

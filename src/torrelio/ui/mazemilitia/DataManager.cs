@@ -280,10 +280,10 @@ public class DataManager : MonoBehaviour
         CloudRegionCode cloudRegion;
         // Only whole hours count. For example, UTC+5:30 gives 5, which maps to asia, and UTC-3:30
         // gives -3, which maps to us.
-        int z = TimeZone.CurrentTimeZone.GetUtcOffset(DateTime.Now).Hours;
-        if (z < 0)
+        int utcOffsetHours = TimeZone.CurrentTimeZone.GetUtcOffset(DateTime.Now).Hours;
+        if (utcOffsetHours < 0)
             cloudRegion = CloudRegionCode.us;
-        else if (z < 4 && z >= 0)
+        else if (utcOffsetHours < 4 && utcOffsetHours >= 0)
             cloudRegion = CloudRegionCode.eu;
         else
             cloudRegion = CloudRegionCode.asia;
@@ -468,33 +468,33 @@ public class DataManager : MonoBehaviour
                 string unlockedGunListString = playerInfo.Get("uGn");
                 // Gun lists arrive as comma-separated byte ids that are mapped to names. Id "11"
                 // is never restored as unlocked.
-                string[] strings = unlockedGunListString.Split(',');
-                for (int i = 0; i < strings.Length; i++)
+                string[] gunIds = unlockedGunListString.Split(',');
+                for (int i = 0; i < gunIds.Length; i++)
                 {
-                    if (strings[i] == "11")
+                    if (gunIds[i] == "11")
                     {
                         continue;
                     }
-                    Gamedata.Unlockgun.Add(WeaponUpgradeDataHolder.Instance.GetWeaponUpgradeDataOf(byte.Parse(strings[i])).name, true);
+                    Gamedata.Unlockgun.Add(WeaponUpgradeDataHolder.Instance.GetWeaponUpgradeDataOf(byte.Parse(gunIds[i])).name, true);
                 }
                 DebugHelper.Log("Unlocked GunList COunt : " + Gamedata.Unlockgun.Count);
             }
             if (!string.IsNullOrEmpty(playerInfo.Get("uPl")))
             {
                 string unlockedPlayerListString = playerInfo.Get("uPl");
-                string[] strings = unlockedPlayerListString.Split(',');
-                for (int i = 0; i < strings.Length; i++)
+                string[] playerIds = unlockedPlayerListString.Split(',');
+                for (int i = 0; i < playerIds.Length; i++)
                 {
-                    Gamedata.Unlockplayer.Add(PlayerUpgradeDataHolder.Instance.GetPlayerUpgradeDataOf(byte.Parse(strings[i])).name, true);
+                    Gamedata.Unlockplayer.Add(PlayerUpgradeDataHolder.Instance.GetPlayerUpgradeDataOf(byte.Parse(playerIds[i])).name, true);
                 }
             }
             if (!string.IsNullOrEmpty(playerInfo.Get("rGn")))
             {
                 string rentedGunListString = playerInfo.Get("rGn");
-                string[] strings = rentedGunListString.Split(',');
-                for (int i = 0; i < strings.Length; i++)
+                string[] rentedGunIds = rentedGunListString.Split(',');
+                for (int i = 0; i < rentedGunIds.Length; i++)
                 {
-                    Gamedata.RentgunsList.Add(WeaponUpgradeDataHolder.Instance.GetWeaponUpgradeDataOf(byte.Parse(strings[i])).name, true);
+                    Gamedata.RentgunsList.Add(WeaponUpgradeDataHolder.Instance.GetWeaponUpgradeDataOf(byte.Parse(rentedGunIds[i])).name, true);
                 }
             }
 
@@ -503,17 +503,17 @@ public class DataManager : MonoBehaviour
             for (int i = 0; i < WeaponUpgradeDataHolder.Instance.weaponUpgradeDataList.Count; i++)
             {
                 WeaponUpgradeData weaponUpgradeData = WeaponUpgradeDataHolder.Instance.weaponUpgradeDataList[i];
-                string upgradeLevel = playerInfo.Get("ul" + weaponUpgradeData.weaponId);
-                if (!string.IsNullOrEmpty(upgradeLevel))
-                    Gamedata.upgradeLevel.AddOrUpdate(weaponUpgradeData.name, int.Parse(upgradeLevel));
+                string storedValue = playerInfo.Get("ul" + weaponUpgradeData.weaponId);
+                if (!string.IsNullOrEmpty(storedValue))
+                    Gamedata.upgradeLevel.AddOrUpdate(weaponUpgradeData.name, int.Parse(storedValue));
 
-                upgradeLevel = playerInfo.Get("ac" + weaponUpgradeData.weaponId);
-                if (!string.IsNullOrEmpty(upgradeLevel))
-                    Gamedata.ammoCount.AddOrUpdate(weaponUpgradeData.name, int.Parse(upgradeLevel));
+                storedValue = playerInfo.Get("ac" + weaponUpgradeData.weaponId);
+                if (!string.IsNullOrEmpty(storedValue))
+                    Gamedata.ammoCount.AddOrUpdate(weaponUpgradeData.name, int.Parse(storedValue));
 
-                upgradeLevel = playerInfo.Get("kc" + weaponUpgradeData.weaponId);
-                if (!string.IsNullOrEmpty(upgradeLevel))
-                    Gamedata.killCount.AddOrUpdate(weaponUpgradeData.name, int.Parse(upgradeLevel));
+                storedValue = playerInfo.Get("kc" + weaponUpgradeData.weaponId);
+                if (!string.IsNullOrEmpty(storedValue))
+                    Gamedata.killCount.AddOrUpdate(weaponUpgradeData.name, int.Parse(storedValue));
             }
 
             syncingData = false;

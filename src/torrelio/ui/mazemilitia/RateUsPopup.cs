@@ -27,10 +27,10 @@ namespace torrelio.ui.mazemilitia
 
             // Counts opens up to 9; RateNowButton later sets it to 10, which lets other code
             // tell a finished rating from a plain open count.
-            int temp = PlayerPrefs.GetInt("RateDone", 0);
-            if (temp < 9)
-                temp++;
-            PlayerPrefs.SetInt("RateDone", temp);
+            int openCount = PlayerPrefs.GetInt("RateDone", 0);
+            if (openCount < 9)
+                openCount++;
+            PlayerPrefs.SetInt("RateDone", openCount);
         }
 
         #region public methods

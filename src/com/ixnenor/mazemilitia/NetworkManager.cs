@@ -257,11 +257,11 @@ namespace com.ixnenor.mazemilitia
         public override void OnDisconnectedFromPhoton()
         {
             MainMenuManager.Instance.chatPanel.CloseChat(true);
-            UnityEngine.SceneManagement.SceneManager.sceneLoaded += LoadScene;
-            UnityEngine.SceneManagement.SceneManager.sceneUnloaded += UnloadScene;
+            UnityEngine.SceneManagement.SceneManager.sceneLoaded += OnSceneLoaded;
+            UnityEngine.SceneManagement.SceneManager.sceneUnloaded += OnSceneUnloaded;
             StartScreenUIManager.Instance.EnableLoadingScreen(true, null, 0.1f, 2f, null, -1, string.Empty);
 
-            StartCoroutine(AsyncCoroutine());
+            StartCoroutine(UnloadMazeAndLoadMainMenu());
             MainMenuManager.Instance.Trahimam();
 
             isInvited = false;
@@ -283,12 +283,11 @@ namespace com.ixnenor.mazemilitia
         /// <summary>
         /// Unloads the online maze scene only when it is the active one, then loads the main menu.
         /// </summary>
-        IEnumerator AsyncCoroutine()
+        IEnumerator UnloadMazeAndLoadMainMenu()
         {
             if (UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == GameManager.Instance.Mazename + "Online")
             {
-                var sync = UnityEngine.SceneManagement.SceneManager.UnloadSceneAsync(GameManager.Instance.Mazename + "Online");
-                yield return sync;
+                yield return UnityEngine.SceneManagement.SceneManager.UnloadSceneAsync(GameManager.Instance.Mazename + "Online");
             }
             Utility.LoadScene("Mainmenu", false);
             yield return null;
@@ -297,7 +296,7 @@ namespace com.ixnenor.mazemilitia
         public void LoadMainMeunScene()
         {
             Utility.LoadScene("Mainmenu", false);
-            UnityEngine.SceneManagement.SceneManager.sceneLoaded += LoadScene;
+            UnityEngine.SceneManagement.SceneManager.sceneLoaded += OnSceneLoaded;
         }
 
         /// <summary>
@@ -316,15 +315,15 @@ namespace com.ixnenor.mazemilitia
         /// Unhooks itself so it runs once per disconnect, then hides the loading screen after one
         /// second if it is still showing.
         /// </summary>
-        void LoadScene(UnityEngine.SceneManagement.Scene s, UnityEngine.SceneManagement.LoadSceneMode mode)
+        void OnSceneLoaded(UnityEngine.SceneManagement.Scene s, UnityEngine.SceneManagement.LoadSceneMode mode)
         {
-            UnityEngine.SceneManagement.SceneManager.sceneLoaded -= LoadScene;
+            UnityEngine.SceneManagement.SceneManager.sceneLoaded -= OnSceneLoaded;
             StartCoroutine(WaitForSceneLoaded());
         }
 
-        void UnloadScene(UnityEngine.SceneManagement.Scene s)
+        void OnSceneUnloaded(UnityEngine.SceneManagement.Scene s)
         {
-            UnityEngine.SceneManagement.SceneManager.sceneUnloaded -= UnloadScene;
+            UnityEngine.SceneManagement.SceneManager.sceneUnloaded -= OnSceneUnloaded;
         }
 
         /// <summary>
@@ -723,11 +722,11 @@ namespace com.ixnenor.mazemilitia
                 roomOptions.CustomRoomPropertiesForLobby = new string[] { "gm" };
                 roomOptions.CustomRoomProperties = SetRoomProperty();
 
-                var requisites = System.DateTime.Now;
+                var now = System.DateTime.Now;
                 // Device id plus hour, minute, second and millisecond make the name unique per
                 // device and moment. The "Pr_"/"Pu_" marker and the mode name are appended at the
                 // end, and GetGameModeFromRoomName relies on that mode name.
-                Roomname = SystemInfo.deviceUniqueIdentifier + requisites.Hour + requisites.Minute + requisites.Second + requisites.Millisecond + "Pr_" + 1 + UIManager.Instance.online_ModeSelectPanel.CurrentGamemode;
+                Roomname = SystemInfo.deviceUniqueIdentifier + now.Hour + now.Minute + now.Second + now.Millisecond + "Pr_" + 1 + UIManager.Instance.online_ModeSelectPanel.CurrentGamemode;
                 DebugHelper.Log("Created room :" + Roomname);
 
                 PhotonNetwork.CreateRoom(Roomname, roomOptions, TypedLobby.Default);
@@ -756,8 +755,8 @@ namespace com.ixnenor.mazemilitia
                 roomOptions.PlayerTtl = 0;
                 roomOptions.CustomRoomPropertiesForLobby = new string[] { "gm" };
                 roomOptions.CustomRoomProperties = SetRoomProperty();
-                var requisites = System.DateTime.Now;
-                Roomname = SystemInfo.deviceUniqueIdentifier + requisites.Hour + requisites.Minute + requisites.Second + requisites.Millisecond + "Pu_" + 1 + UIManager.Instance.online_ModeSelectPanel.CurrentGamemode;
+                var now = System.DateTime.Now;
+                Roomname = SystemInfo.deviceUniqueIdentifier + now.Hour + now.Minute + now.Second + now.Millisecond + "Pu_" + 1 + UIManager.Instance.online_ModeSelectPanel.CurrentGamemode;
 
                 DebugHelper.Log("Created room :" + Roomname);
                 PhotonNetwork.CreateRoom(Roomname, roomOptions, TypedLobby.Default);
@@ -825,13 +824,12 @@ namespace com.ixnenor.mazemilitia
         /// </summary>
         void SetCustomPlayerProperties(PhotonPlayer player, string status = null)
         {
-            ExitGames.Client.Photon.Hashtable _playerTeam = new ExitGames.Client.Photon.Hashtable()
+            player.SetCustomProperties(new ExitGames.Client.Photon.Hashtable()
             {
                 {
                     "uid", UserProfileInfo.UID
                 }
-            };
-            player.SetCustomProperties(_playerTeam);
+            });
         }
         #endregion
 
@@ -955,6 +953,6 @@ namespace com.ixnenor.mazemilitia
                 actionOnRoomfull = action;
             }
         }
-    };
+    }
 
 }

@@ -85,14 +85,14 @@ namespace torrelio.ui.mazemilitia
         /// <summary>
         /// Acchivements the instantiat.
         /// </summary>
-        /// <param name="objectName">Object name.</param>
-        private void AchivementInstantiat(ScrollRect objectName)
+        /// <param name="scrollRect">Scroll rect.</param>
+        private void AchivementInstantiat(ScrollRect scrollRect)
         {
             for (int i = 0; i < DataManager.Instance.Gamedata.unlockedAchievementsName.Count; i++)
             {
-                GameObject obj = Instantiate(oneAchievement, objectName.content.transform);
+                GameObject obj = Instantiate(oneAchievement, scrollRect.content.transform);
                 MainMenuManager.Instance.LoadSprite(obj.transform.GetChild(0).GetComponent<Image>(), "Achievement/" + DataManager.Instance.Gamedata.unlockedAchievementsName[i]);
-                obj.transform.GetChild(1).GetComponent<Text>().text = string.Empty + DataManager.Instance.Gamedata.unlockedAchievementsName[i].ToUpper();
+                obj.transform.GetChild(1).GetComponent<Text>().text = DataManager.Instance.Gamedata.unlockedAchievementsName[i].ToUpper();
                 obj.transform.localScale = Constants.vector3One;
                 obj.SetActive(true);
             }

@@ -164,10 +164,10 @@ namespace torrelio.ui.mazemilitia
         /// <summary>
         /// Eqiped the image set.
         /// </summary>
-        /// <param name="btnName">Button name.</param>
-        private void EquipedImageSet(Button btnName)
+        /// <param name="button">Button.</param>
+        private void EquipedImageSet(Button button)
         {
-            equipedImage.transform.SetParent(btnName.transform);
+            equipedImage.transform.SetParent(button.transform);
             equipedImage.transform.localPosition = new Vector3(0, 10, 0);
             equipedImage.transform.localScale = Vector3.one;
             equipedImage.gameObject.SetActive(true);
@@ -197,8 +197,7 @@ namespace torrelio.ui.mazemilitia
             // The current label is parsed as the start value, so it must hold a plain integer,
             // which it always does after TopbarValuesSet or this tween.
             LeanTween.value(cashText.gameObject, Convert.ToInt32(cashText.text), float.Parse(cash), 1f).setOnUpdate(delegate(float val) {
-                var temp = (int)val;
-                cashText.text = temp.ToString();
+                cashText.text = ((int)val).ToString();
             });
 
         }
@@ -208,8 +207,7 @@ namespace torrelio.ui.mazemilitia
             AudioManager.Instance.PlaySFX("Gold & Cash");
 
             LeanTween.value(goldText.gameObject, Convert.ToInt32(goldText.text), float.Parse(gold), 1f).setOnUpdate(delegate(float val) {
-                var temp = (int)val;
-                goldText.text = temp.ToString();
+                goldText.text = ((int)val).ToString();
             });
 
         }
@@ -333,22 +331,21 @@ namespace torrelio.ui.mazemilitia
             if (GameManager.Instance != null) {
                 sortedPlayerList = new List<PlayerManager>(GameManager.Instance.playerList.Values);
             } else {
-                var tempPlayers = FindObjectsOfType<PlayerManager>();
-                sortedPlayerList = Utility.GetListOfArray(tempPlayers);
+                sortedPlayerList = Utility.GetListOfArray(FindObjectsOfType<PlayerManager>());
             }
             // Rows are spawned in kill order, so child order in the container is the ranking.
             sortedPlayerList.Sort(new PlayerManagerOrderingClassOnKillCount());
             for (var i = 0; i < sortedPlayerList.Count; i++) {
-                var name = sortedPlayerList[i].playerId.PlayerName.Split((char[])null);
-                Transform temp = PoolManager.Pools["inGame"].Spawn(scoreboardPlayerPrefab.gameObject);
-                temp.SetParent(containerTransform);
-                temp.localScale = Constants.vector3One;
-                var score = temp.GetComponent<ScoreboardPlayer>();
+                var nameWords = sortedPlayerList[i].playerId.PlayerName.Split((char[])null);
+                Transform row = PoolManager.Pools["inGame"].Spawn(scoreboardPlayerPrefab.gameObject);
+                row.SetParent(containerTransform);
+                row.localScale = Constants.vector3One;
+                var score = row.GetComponent<ScoreboardPlayer>();
                 // Child 0 of a row highlights the local player.
                 score.transform.GetChild(0).gameObject.SetActive(sortedPlayerList[i].IsLocalPlayer());
                 score.deathText.text = sortedPlayerList[i].playerMissionProgress.NoOfDeaths.ToString();
                 score.killsText.text = sortedPlayerList[i].playerMissionProgress.NoOfKills.ToString();
-                score.playerNameText.text = name[0];
+                score.playerNameText.text = nameWords[0];
             }
         }
 
@@ -464,45 +461,45 @@ namespace torrelio.ui.mazemilitia
         /// <summary>
         /// Gun button
         /// </summary>
-        /// <param name="gunName"></param>
-        public void OnGunBuyClick(Button gunName)
+        /// <param name="gunButton"></param>
+        public void OnGunBuyClick(Button gunButton)
         {
             // The category is stored in a field; the deferred equip action keeps its own copy for
             // when the choice is confirmed.
             if (_canSwitchWeapon) {
-                catagory = WeaponUpgradeDataHolder.Instance.GetCategoryOfWeapon(gunName.name);
-                GunBuyCommanMethod(gunName, catagory == WeaponCategory.Primary ? lastPrimaryGun : lastSecondaryGun);
+                catagory = WeaponUpgradeDataHolder.Instance.GetCategoryOfWeapon(gunButton.name);
+                GunBuyCommanMethod(gunButton, catagory == WeaponCategory.Primary ? lastPrimaryGun : lastSecondaryGun);
 
             }
-            Analytics.LogRespawnScreenItemClick("GunBuy"+gunName.name);
+            Analytics.LogRespawnScreenItemClick("GunBuy"+gunButton.name);
         }
 
         /// <summary>
         /// Guns the buy comman method.
         /// </summary>
-        /// <param name="gunName">Gun name.</param>
-        private void GunBuyCommanMethod(Button gunName, string lastGun)
+        /// <param name="gunButton">Gun button.</param>
+        private void GunBuyCommanMethod(Button gunButton, string lastGun)
         {
             // Clicking the gun already equipped does nothing. The price is fixed when clicked, and
             // credits are taken only when Equip runs the stored action.
-            if (gunName.name != lastGun) {
-                var currency = InGameMissionWeaponDataHolder.Instance.GetWeaponMissionUpgradeValue(gunName.name);
+            if (gunButton.name != lastGun) {
+                var currency = InGameMissionWeaponDataHolder.Instance.GetWeaponMissionUpgradeValue(gunButton.name);
                 if (CurrencyManager.Instance.MissionCredits >= currency) {
-                    EnablePopup(gunName, currency);
+                    EnablePopup(gunButton, currency);
                     var gunCategory = catagory;
                     // Only one pending action exists at a time; a new click replaces it, and
                     // cancel or disable clears it.
                     methodAfterEquip = () => {
                         CurrencyManager.Instance.MissionCredits -= currency;
                         //GetData Of Weapon From Weapon DataHolder
-                        var weaponUpgradeData = WeaponUpgradeDataHolder.Instance.GetWeaponUpgradeDataOf(gunName.name);
+                        var weaponUpgradeData = WeaponUpgradeDataHolder.Instance.GetWeaponUpgradeDataOf(gunButton.name);
                         OnInGameGunPurchased();
-                        MainMenuManager.Instance.inGamePlayui.gunStatus.InGameWeaponPurchased(gunName.name, weaponUpgradeData.weaponCategory);
-                        EquipedImageSet(gunName);
+                        MainMenuManager.Instance.inGamePlayui.gunStatus.InGameWeaponPurchased(gunButton.name, weaponUpgradeData.weaponCategory);
+                        EquipedImageSet(gunButton);
                         if (gunCategory == WeaponCategory.Primary) {
-                            lastPrimaryGun = gunName.name;
+                            lastPrimaryGun = gunButton.name;
                         } else {
-                            lastSecondaryGun = gunName.name;
+                            lastSecondaryGun = gunButton.name;
                         }
                         MinusMissonCoinAnimation(currency.ToString());
                     };

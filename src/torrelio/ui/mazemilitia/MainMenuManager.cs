@@ -655,9 +655,9 @@ namespace torrelio.ui.mazemilitia
 
         #region timers
 
-        public IEnumerator<float> DisableLoadingPanel(float times)
+        public IEnumerator<float> DisableLoadingPanel(float seconds)
         {
-            yield return Timing.WaitForSeconds(times);
+            yield return Timing.WaitForSeconds(seconds);
             StartScreenUIManager.Instance.EnableLoadingScreen(false, null, 0.5f, 0.5f);
         }
 
@@ -735,16 +735,16 @@ namespace torrelio.ui.mazemilitia
         public string GetMedalAtlasName(int levelNo)
         {
             string stringMedal = "Medal";
-            int level = levelNo / 8;
-            if (level == 0)
+            int medalNo = levelNo / 8;
+            if (medalNo == 0)
             {
-                stringMedal += (1).ToString();
+                stringMedal += "1";
             }
             else
             {
                 if (levelNo % 8 > 0)
-                    level = level + 1;
-                stringMedal += level.ToString();
+                    medalNo = medalNo + 1;
+                stringMedal += medalNo.ToString();
             }
             return stringMedal;
         }
@@ -756,19 +756,19 @@ namespace torrelio.ui.mazemilitia
             SpriteManager.Instance.AssignSpriteFromPath(img, path);
         }
 
-        public void UnloadResourceImage(Image temp)
+        public void UnloadResourceImage(Image image)
         {
-            if (temp != null)
-                SpriteManager.Instance.UnloadImageSprite(temp);
+            if (image != null)
+                SpriteManager.Instance.UnloadImageSprite(image);
         }
 
-        public void UnloadResourceImages(Image[] temp)
+        public void UnloadResourceImages(Image[] images)
         {
-            for (int i = 0; i < temp.Length; i++)
+            for (int i = 0; i < images.Length; i++)
             {
-                if (temp[i] != null)
+                if (images[i] != null)
                 {
-                    SpriteManager.Instance.UnloadImageSprite(temp[i]);
+                    SpriteManager.Instance.UnloadImageSprite(images[i]);
                 }
             }
         }
@@ -785,7 +785,7 @@ namespace torrelio.ui.mazemilitia
                 return;
 
             // Resets the scale first, so it stays at 1 when no camera is found.
-            background.transform.localScale = new Vector3(1f, 1f, 1f);
+            background.transform.localScale = Constants.vector3One;
 
             var width = background.sprite.bounds.size.x;
             var height = background.sprite.bounds.size.y;
@@ -795,8 +795,8 @@ namespace torrelio.ui.mazemilitia
             {
                 var worldScreenHeight = camera.orthographicSize * 2f;
                 var worldScreenWidth = worldScreenHeight/Screen.height*Screen.width;            
-                var widthScale = (float) worldScreenWidth / width;
-                var heightScale = (float) worldScreenHeight / height;
+                var widthScale = worldScreenWidth / width;
+                var heightScale = worldScreenHeight / height;
                 // Z scale is 0 because a sprite has no depth.
                 background.transform.localScale = new Vector3(widthScale, heightScale, 0);
             }
@@ -1525,7 +1525,7 @@ namespace torrelio.ui.mazemilitia
                 if (crateGiftGun)
                 {
                     cratePanelScript.cratePopUp.SetSpriteMessage(
-                        ""+cratePanelScript.cratePopUp.FindGiftGunsName(gunName) + " for " + time +
+                        cratePanelScript.cratePopUp.FindGiftGunsName(gunName) + " for " + time +
                         " minutes.",
                         cratePanelScript.cratePopUp.FindGiftGunsSprite(gunName));
                 }

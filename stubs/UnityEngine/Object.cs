@@ -10,7 +10,7 @@ namespace UnityEngine
     /// <summary>
     /// Base of every engine object: a name, and a destroyed state that makes it equal null.
     /// </summary>
-    public partial class Object
+    public class Object
     {
         [NonSerialized] internal string nameValue = "";
         [NonSerialized] internal bool destroyed;
@@ -92,7 +92,7 @@ namespace UnityEngine
             GameObject source = original as GameObject ?? (original as Component)?.gameObject;
             if (source is null)
             {
-                Object clone = (Object)((Object)original).MemberwiseClone();
+                Object clone = (Object)original.MemberwiseClone();
                 clone.nameValue = original.nameValue + "(Clone)";
                 return (T)clone;
             }

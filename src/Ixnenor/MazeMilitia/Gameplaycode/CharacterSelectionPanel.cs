@@ -76,11 +76,11 @@ namespace Ixnenor.MazeMilitia.Gameplaycode
         {
             // Copies are made so that destroying them on disable leaves the loaded resource assets
             // unchanged.
-            var panelAtlasFromResources = Resources.Load<Atlas>("CharacterSelectionScreenAtlas") as Atlas;
-            panelAtlas = GameObject.Instantiate(panelAtlasFromResources) as Atlas;
+            var panelAtlasFromResources = Resources.Load<Atlas>("CharacterSelectionScreenAtlas");
+            panelAtlas = GameObject.Instantiate(panelAtlasFromResources);
 
             var characterTextureReferenceObject = Resources.Load<TextureReferencesByName>("PlayerTextureReferences");
-            characterTextureAtlas = GameObject.Instantiate(characterTextureReferenceObject) as TextureReferencesByName;
+            characterTextureAtlas = GameObject.Instantiate(characterTextureReferenceObject);
 
             panelAtlas.AssignSprite(topbarImage, "topbar");
             panelAtlas.AssignSprite(okButton.image, "buttonbg");

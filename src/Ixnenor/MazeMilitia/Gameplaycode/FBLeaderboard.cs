@@ -71,15 +71,14 @@ namespace Ixnenor.MazeMilitia.Gameplaycode
 
             // The callback can fire after the row has been destroyed by ClearList, so it checks
             // the captured row before touching it.
-            var player = fbPlayer;
             FBProfilePicture.GetProfilePictureBySize(scoreInfo.id, (texture) =>
             {
-                if (player != null && player.profilePic != null)
+                if (fbPlayer != null && fbPlayer.profilePic != null)
                 {
                     if (texture != null)
-                        player.profilePic.texture = texture;
+                        fbPlayer.profilePic.texture = texture;
                     else
-                        player.profilePic.texture = UserProfileInfo.GuestPicture;
+                        fbPlayer.profilePic.texture = UserProfileInfo.GuestPicture;
                 }
             }, index < topPlayer ? 128 : 64, index < topPlayer ? 128 : 64);
         }

@@ -13,8 +13,7 @@ namespace torrelio.ui.mazemilitia
         {
             // Split(null) splits on whitespace, so only the first word of a stored multi-word name
             // fills the box.
-            string[] abc = DataManager.Instance.Gamedata.playerProfile.playerName.Split(null);
-            editBox.text = string.Empty + abc[0];
+            editBox.text = DataManager.Instance.Gamedata.playerProfile.playerName.Split(null)[0];
             // Focuses the field so the player can type straight away.
             editBox.Select();
         }
@@ -41,9 +40,8 @@ namespace torrelio.ui.mazemilitia
                 DataManager.Instance.Gamedata.playerProfile.playerName = editBox.text;
                 MainMenuManager.Instance.mainMenuHeading.SetTextInUI(DataManager.Instance.Gamedata.playerProfile.playerName);
                 DataManager.Instance.SaveGameData(true);
-                string[] abc = DataManager.Instance.Gamedata.playerProfile.playerName.Split(null);
                 // The box again shows only the first word, matching what OnEnable shows.
-                editBox.text = string.Empty + abc[0];
+                editBox.text = DataManager.Instance.Gamedata.playerProfile.playerName.Split(null)[0];
             }
         }
     }

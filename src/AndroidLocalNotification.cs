@@ -14,29 +14,29 @@ public class AndroidLocalNotification
         CancelNotification(TypedNotification.NonPlaying240Hours);
         CancelNotification(TypedNotification.NonPlaying480Hours);
 
-        NotificationManager.SendWithAppIcon(12, TimeSpan.FromHours(24), "Don't forget to claim your Daily Bonus!!!", "Claim Bonus", new UnityEngine.Color(0, 0.6f, 1), NotificationIcon.Clock,"sound");
+        NotificationManager.SendWithAppIcon((int)TypedNotification.NonPlaying24Hours, TimeSpan.FromHours(24), "Don't forget to claim your Daily Bonus!!!", "Claim Bonus", new UnityEngine.Color(0, 0.6f, 1), NotificationIcon.Clock,"sound");
 
-        NotificationManager.SendWithAppIcon(2, TimeSpan.FromHours(48), "Don't forget to claim your Daily Bonus!!!", "Claim Bonus", new UnityEngine.Color(0, 0.6f, 1), NotificationIcon.Clock, "sound");
+        NotificationManager.SendWithAppIcon((int)TypedNotification.NonPlaying48Hours, TimeSpan.FromHours(48), "Don't forget to claim your Daily Bonus!!!", "Claim Bonus", new UnityEngine.Color(0, 0.6f, 1), NotificationIcon.Clock, "sound");
 
-        NotificationManager.SendWithAppIcon(3, TimeSpan.FromHours(72), "Don't forget to claim your Daily Bonus!!!", "Claim Bonus", new UnityEngine.Color(0, 0.6f, 1), NotificationIcon.Clock, "sound");
+        NotificationManager.SendWithAppIcon((int)TypedNotification.NonPlaying72Hours, TimeSpan.FromHours(72), "Don't forget to claim your Daily Bonus!!!", "Claim Bonus", new UnityEngine.Color(0, 0.6f, 1), NotificationIcon.Clock, "sound");
 
-        NotificationManager.SendWithAppIcon(4, TimeSpan.FromHours(96), "Don't forget to claim your Daily Bonus!!!", "Claim Bonus", new UnityEngine.Color(0, 0.6f, 1), NotificationIcon.Clock, "sound");
+        NotificationManager.SendWithAppIcon((int)TypedNotification.NonPlaying96Hours, TimeSpan.FromHours(96), "Don't forget to claim your Daily Bonus!!!", "Claim Bonus", new UnityEngine.Color(0, 0.6f, 1), NotificationIcon.Clock, "sound");
 
-        NotificationManager.SendWithAppIcon(5, TimeSpan.FromHours(240), "Don't forget to claim your Daily Bonus!!!", "Claim Bonus", new UnityEngine.Color(0, 0.6f, 1), NotificationIcon.Clock, "sound");
+        NotificationManager.SendWithAppIcon((int)TypedNotification.NonPlaying240Hours, TimeSpan.FromHours(240), "Don't forget to claim your Daily Bonus!!!", "Claim Bonus", new UnityEngine.Color(0, 0.6f, 1), NotificationIcon.Clock, "sound");
 
-        NotificationManager.SendWithAppIcon(6, TimeSpan.FromHours(480), "Don't forget to claim your Daily Bonus!!!", "Claim Bonus", new UnityEngine.Color(0, 0.6f, 1), NotificationIcon.Clock, "sound");
+        NotificationManager.SendWithAppIcon((int)TypedNotification.NonPlaying480Hours, TimeSpan.FromHours(480), "Don't forget to claim your Daily Bonus!!!", "Claim Bonus", new UnityEngine.Color(0, 0.6f, 1), NotificationIcon.Clock, "sound");
     }
 
     public static void ScheduleRemindMeToPlayNotification(TimeSpan delay)
     {
         CancelNotification(TypedNotification.RemindMe);
 
-        NotificationManager.SendWithAppIcon(13, delay, "Get Ready for Battle", "Time to Score High.  Play..!", UnityEngine.Color.red, NotificationIcon.Clock, "sound");
+        NotificationManager.SendWithAppIcon((int)TypedNotification.RemindMe, delay, "Get Ready for Battle", "Time to Score High.  Play..!", UnityEngine.Color.red, NotificationIcon.Clock, "sound");
     }
 
     public static void ScheduleWeaponUpdgradeNotification(TimeSpan delay, string gunName)
     {
-        NotificationManager.SendWithAppIcon(1, delay, string.Empty+ gunName+" Upgraded" , "Load Your Weapon and Get into Battlefield.", UnityEngine.Color.red, NotificationIcon.Star, "sound");
+        NotificationManager.SendWithAppIcon(1, delay, gunName+" Upgraded" , "Load Your Weapon and Get into Battlefield.", UnityEngine.Color.red, NotificationIcon.Star, "sound");
     }
 
     public static void ScheduleWeaponRentNotification(TimeSpan delay, string weaponName)

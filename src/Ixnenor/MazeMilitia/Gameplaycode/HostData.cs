@@ -27,7 +27,6 @@ namespace Ixnenor.MazeMilitia.Gameplaycode
         #endregion
 
         #region Other members
-        static System.Action csa;
         public bool isSignalGetting=true;
         #endregion
 

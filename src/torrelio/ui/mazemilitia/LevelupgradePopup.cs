@@ -39,8 +39,6 @@ namespace torrelio.ui.mazemilitia
 
 		#endregion
 
-		private static Action bar;
-
 		#region Override methods
 		public void OpenPopup()
 		{

@@ -1,8 +1,6 @@
 using System.Linq;
 using Assets.SimpleAndroidNotifications;
-using Ixnenor.MazeMilitia.Gameplaycode;
 using torrelio.ui.mazemilitia;
-using UnityEngine;
 using Xunit;
 using DataManager = torrelio.ui.mazemilitia.DataManager;
 

@@ -4,7 +4,6 @@ using System.IO;
 using System.Linq;
 using System.Threading;
 using Ixnenor.MazeMilitia.Gameplaycode;
-using node;
 using torrelio.ui.mazemilitia;
 using UnityEngine;
 using UnityEngine.UI;

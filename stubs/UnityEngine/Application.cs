@@ -10,7 +10,7 @@ namespace UnityEngine
         ReachableViaLocalAreaNetwork
     }
 
-    public static partial class Application
+    public static class Application
     {
         static string dataPath = Path.Combine(Path.GetTempPath(), "maze-data");
 

@@ -5,17 +5,17 @@ using System;
 namespace UnityEngine
 {
     [AttributeUsage(AttributeTargets.Field)]
-    public sealed partial class SerializeField : Attribute
+    public sealed class SerializeField : Attribute
     {
     }
 
     [AttributeUsage(AttributeTargets.Field)]
-    public sealed partial class HideInInspector : Attribute
+    public sealed class HideInInspector : Attribute
     {
     }
 
     [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
-    public partial class HeaderAttribute : Attribute
+    public class HeaderAttribute : Attribute
     {
         public HeaderAttribute(string header)
         {
@@ -23,12 +23,12 @@ namespace UnityEngine
     }
 
     [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
-    public partial class SpaceAttribute : Attribute
+    public class SpaceAttribute : Attribute
     {
     }
 
     [AttributeUsage(AttributeTargets.Field)]
-    public partial class TooltipAttribute : Attribute
+    public class TooltipAttribute : Attribute
     {
         public TooltipAttribute(string tooltip)
         {

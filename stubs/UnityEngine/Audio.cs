@@ -2,11 +2,11 @@
 // Nothing is heard; what a source plays and whether the listener is paused are recorded.
 namespace UnityEngine
 {
-    public partial class AudioClip : Object
+    public class AudioClip : Object
     {
     }
 
-    public partial class AudioSource : Behaviour
+    public class AudioSource : Behaviour
     {
         /// <summary>Records "Sound &lt;clip&gt;" unless the listener is paused.</summary>
         public void PlayOneShot(AudioClip clip)
@@ -18,7 +18,7 @@ namespace UnityEngine
         }
     }
 
-    public static partial class AudioListener
+    public static class AudioListener
     {
         static bool paused;
 

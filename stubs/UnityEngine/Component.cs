@@ -7,7 +7,7 @@ namespace UnityEngine
     /// Something attached to a GameObject. Keeps the engine's per-component state: Awake done,
     /// enabled (OnEnable sent), started.
     /// </summary>
-    public partial class Component : Object
+    public class Component : Object
     {
         [NonSerialized] internal GameObject go;
         [NonSerialized] internal bool awoken;
@@ -97,7 +97,7 @@ namespace UnityEngine
     }
 
     /// <summary>A component that can be enabled and disabled.</summary>
-    public partial class Behaviour : Component
+    public class Behaviour : Component
     {
         bool isEnabled = true;
 

@@ -6,11 +6,11 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public partial class YieldInstruction
+    public class YieldInstruction
     {
     }
 
-    public sealed partial class WaitForSeconds : YieldInstruction
+    public sealed class WaitForSeconds : YieldInstruction
     {
         internal readonly float seconds;
 
@@ -20,12 +20,12 @@ namespace UnityEngine
         }
     }
 
-    public sealed partial class WaitForEndOfFrame : YieldInstruction
+    public sealed class WaitForEndOfFrame : YieldInstruction
     {
     }
 
     /// <summary>A scene load or unload; a coroutine yielding it resumes once it is done.</summary>
-    public partial class AsyncOperation : YieldInstruction
+    public class AsyncOperation : YieldInstruction
     {
         public bool isDone { get; internal set; }
     }
@@ -34,7 +34,7 @@ namespace UnityEngine
     /// A running routine: a stack of enumerators (a yielded IEnumerator runs nested) and what the
     /// top one waits for.
     /// </summary>
-    public sealed partial class Coroutine : YieldInstruction
+    public sealed class Coroutine : YieldInstruction
     {
         internal readonly MonoBehaviour owner;
         internal readonly IEnumerator root;

@@ -12,7 +12,7 @@ namespace UnityEngine
     /// Plays the engine's part: the live objects, the frame loop, the messages it calls by reflection
     /// and the lines stand-ins record for the host's screen.
     /// </summary>
-    public static partial class Engine
+    public static class Engine
     {
         public static float FrameSeconds = 0.02f;
         public static readonly List<string> Recorded = new List<string>();
@@ -207,7 +207,7 @@ namespace UnityEngine
     }
 
     /// <summary>Simulated time: each frame lasts Engine.FrameSeconds.</summary>
-    public static partial class Time
+    public static class Time
     {
         public static float deltaTime => Engine.FrameSeconds;
         public static float time => (float)Engine.now;

@@ -8,7 +8,7 @@ namespace UnityEngine
     /// <summary>
     /// A node of the scene: its components (a RectTransform first) and its own active flag.
     /// </summary>
-    public sealed partial class GameObject : Object
+    public sealed class GameObject : Object
     {
         internal readonly List<Component> components = new List<Component>();
         internal bool active = true;

@@ -8,32 +8,32 @@ using System.Text;
 namespace UnityEngine
 {
     /// <summary>Log lines go to Engine.Recorded.</summary>
-    public static partial class Debug
+    public static class Debug
     {
         public static void Log(object message) => Engine.Record("Log: " + message);
 
         public static void LogError(object message) => Engine.Record("Error: " + message);
     }
 
-    public static partial class Screen
+    public static class Screen
     {
         public static int width => 1280;
 
         public static int height => 720;
     }
 
-    public static partial class SystemInfo
+    public static class SystemInfo
     {
         /// <summary>Stable per machine: a hash of its name.</summary>
         public static string deviceUniqueIdentifier => Convert.ToHexString(MD5.HashData(Encoding.UTF8.GetBytes(Environment.MachineName))).ToLowerInvariant();
     }
 
-    public static partial class QualitySettings
+    public static class QualitySettings
     {
         public static int vSyncCount { get; set; } = 1;
     }
 
-    public static partial class Random
+    public static class Random
     {
         static readonly System.Random numbers = new System.Random();
 
@@ -41,12 +41,12 @@ namespace UnityEngine
         public static int Range(int min, int max) => min < max ? numbers.Next(min, max) : min;
     }
 
-    public partial class Camera : Behaviour
+    public class Camera : Behaviour
     {
         public float orthographicSize { get; set; } = 5f;
     }
 
-    public partial class Renderer : Component
+    public class Renderer : Component
     {
         Material ownMaterial;
 
@@ -58,36 +58,36 @@ namespace UnityEngine
         }
     }
 
-    public partial class SpriteRenderer : Renderer
+    public class SpriteRenderer : Renderer
     {
         public Sprite sprite { get; set; }
     }
 
-    public partial class Material : Object
+    public class Material : Object
     {
         public Texture mainTexture { get; set; }
     }
 
-    public partial class Texture : Object
+    public class Texture : Object
     {
     }
 
-    public partial class Texture2D : Texture
+    public class Texture2D : Texture
     {
     }
 
     /// <summary>A placeholder sprite: one unit square.</summary>
-    public partial class Sprite : Object
+    public class Sprite : Object
     {
         public Bounds bounds => new Bounds(new Vector3(1f, 1f, 0f));
     }
 
-    public sealed partial class GUILayoutOption
+    public sealed class GUILayoutOption
     {
     }
 
     /// <summary>Button returns true once for a label the host has clicked.</summary>
-    public static partial class GUILayout
+    public static class GUILayout
     {
         static readonly HashSet<string> clicked = new HashSet<string>();
 
@@ -108,7 +108,7 @@ namespace UnityEngine
         Hidden
     }
 
-    public static partial class Handheld
+    public static class Handheld
     {
         /// <summary>Records the movie it would play.</summary>
         public static bool PlayFullScreenMovie(string path, Color bgColor, FullScreenMovieControlMode controlMode)

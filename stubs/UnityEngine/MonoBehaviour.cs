@@ -7,7 +7,7 @@ namespace UnityEngine
     /// <summary>
     /// A script: the engine calls its messages by name; it runs coroutines.
     /// </summary>
-    public partial class MonoBehaviour : Behaviour
+    public class MonoBehaviour : Behaviour
     {
         /// <summary>Runs the routine to its first yield now; it then resumes from the frame loop.</summary>
         public Coroutine StartCoroutine(IEnumerator routine)

@@ -10,7 +10,7 @@ namespace UnityEngine
     /// Key/value settings kept in persistentDataPath/PlayerPrefs.json, written on each change and
     /// read again when the path changes.
     /// </summary>
-    public static partial class PlayerPrefs
+    public static class PlayerPrefs
     {
         static Dictionary<string, object> values;
         static string loadedFrom;

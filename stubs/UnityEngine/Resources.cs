@@ -11,7 +11,7 @@ namespace UnityEngine
     /// a ScriptableObject type loads as a new empty instance; a prefab the host added loads as
     /// itself; anything else is missing (null).
     /// </summary>
-    public static partial class Resources
+    public static class Resources
     {
         static readonly Dictionary<string, Object> loaded = new Dictionary<string, Object>();
 
@@ -65,7 +65,7 @@ namespace UnityEngine
     }
 
     /// <summary>A data asset; created instances get Awake and OnEnable like Unity's.</summary>
-    public partial class ScriptableObject : Object
+    public class ScriptableObject : Object
     {
         public static ScriptableObject CreateInstance(Type type)
         {

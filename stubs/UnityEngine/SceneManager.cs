@@ -11,7 +11,7 @@ namespace UnityEngine.SceneManagement
         Single
     }
 
-    public partial struct Scene
+    public struct Scene
     {
         public string name { get; internal set; }
     }
@@ -20,7 +20,7 @@ namespace UnityEngine.SceneManagement
     /// Loads a registered scene at the start of the next frame: the last scene's objects (but those
     /// kept with DontDestroyOnLoad) are destroyed, then the builder runs and the new objects wake up.
     /// </summary>
-    public static partial class SceneManager
+    public static class SceneManager
     {
         static readonly Dictionary<string, Action> builders = new Dictionary<string, Action>();
         static readonly List<AsyncOperation> waiting = new List<AsyncOperation>();

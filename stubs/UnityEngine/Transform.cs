@@ -9,7 +9,7 @@ namespace UnityEngine
     /// The hierarchy (parent, ordered children) and plain position, rotation and scale values;
     /// world values equal local ones.
     /// </summary>
-    public partial class Transform : Component, IEnumerable
+    public class Transform : Component, IEnumerable
     {
         [NonSerialized] internal Transform parentT;
         [NonSerialized] internal readonly List<Transform> children = new List<Transform>();
@@ -131,7 +131,7 @@ namespace UnityEngine
     }
 
     /// <summary>Every GameObject here carries a RectTransform, so UI lookups find one.</summary>
-    public partial class RectTransform : Transform
+    public class RectTransform : Transform
     {
     }
 }

@@ -4,27 +4,27 @@ using System.Collections.Generic;
 
 namespace UnityEngine.UI
 {
-    public partial class Graphic : MonoBehaviour
+    public class Graphic : MonoBehaviour
     {
         public Color color { get; set; } = Color.white;
     }
 
-    public partial class Text : Graphic
+    public class Text : Graphic
     {
         public string text { get; set; } = "";
     }
 
-    public partial class Image : Graphic
+    public class Image : Graphic
     {
         public Sprite sprite { get; set; }
     }
 
-    public partial class RawImage : Graphic
+    public class RawImage : Graphic
     {
         public Texture texture { get; set; }
     }
 
-    public partial class Selectable : MonoBehaviour
+    public class Selectable : MonoBehaviour
     {
         Image targetImage;
 
@@ -43,17 +43,17 @@ namespace UnityEngine.UI
         }
     }
 
-    public partial class Button : Selectable
+    public class Button : Selectable
     {
     }
 
-    public partial class Toggle : Selectable
+    public class Toggle : Selectable
     {
         public bool isOn { get; set; }
     }
 
     /// <summary>Setting value keeps it an option index.</summary>
-    public partial class Dropdown : Selectable
+    public class Dropdown : Selectable
     {
         int selected;
 
@@ -65,7 +65,7 @@ namespace UnityEngine.UI
             set { selected = Mathf.Clamp(value, 0, Mathf.Max(options.Count - 1, 0)); }
         }
 
-        public partial class OptionData
+        public class OptionData
         {
             public OptionData(string text)
             {
@@ -73,13 +73,13 @@ namespace UnityEngine.UI
         }
     }
 
-    public partial class InputField : Selectable
+    public class InputField : Selectable
     {
         public string text { get; set; } = "";
     }
 
     /// <summary>The value stays within 0..maxValue.</summary>
-    public partial class Slider : Selectable
+    public class Slider : Selectable
     {
         float current;
         float max = 1f;
@@ -101,14 +101,14 @@ namespace UnityEngine.UI
         }
     }
 
-    public partial class ScrollRect : MonoBehaviour
+    public class ScrollRect : MonoBehaviour
     {
         public RectTransform content { get; set; }
 
         public float verticalNormalizedPosition { get; set; } = 1f;
     }
 
-    public partial class GridLayoutGroup : MonoBehaviour
+    public class GridLayoutGroup : MonoBehaviour
     {
     }
 }

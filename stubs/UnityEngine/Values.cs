@@ -4,7 +4,7 @@ using System;
 
 namespace UnityEngine
 {
-    public partial struct Vector3
+    public struct Vector3
     {
         public float x;
         public float y;
@@ -36,12 +36,12 @@ namespace UnityEngine
     }
 
     /// <summary>A rotation; only the identity is used.</summary>
-    public partial struct Quaternion
+    public struct Quaternion
     {
         public static Quaternion identity => default;
     }
 
-    public partial struct Color
+    public struct Color
     {
         public float r;
         public float g;
@@ -65,7 +65,7 @@ namespace UnityEngine
         public override string ToString() => "RGBA(" + r.ToString("F3") + ", " + g.ToString("F3") + ", " + b.ToString("F3") + ", " + a.ToString("F3") + ")";
     }
 
-    public partial struct Bounds
+    public struct Bounds
     {
         public Vector3 size;
 
@@ -75,7 +75,7 @@ namespace UnityEngine
         }
     }
 
-    public static partial class Mathf
+    public static class Mathf
     {
         public const float PI = (float)Math.PI;
 

@@ -15,7 +15,7 @@ namespace UnityEngine
     /// A request finished in its constructor: GET, or POST of a form. A coroutine yielding it
     /// resumes on the next frame.
     /// </summary>
-    public partial class WWW
+    public class WWW
     {
         static readonly HttpClient client = new HttpClient(new SocketsHttpHandler { UseProxy = false });
         Texture2D loadedTexture;
@@ -76,7 +76,7 @@ namespace UnityEngine
     }
 
     /// <summary>Form fields sent url-encoded.</summary>
-    public partial class WWWForm
+    public class WWWForm
     {
         readonly List<KeyValuePair<string, string>> fields = new List<KeyValuePair<string, string>>();
 
